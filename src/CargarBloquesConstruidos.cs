@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class CargarBloquesConstruidos : MonoBehaviour, INotificable
+{
+	public GameObject gameObjectConstruccion;
+
+	private void Start()
+	{
+		// Saved blocks are loaded only after shop items arrive, because they depend on that item
+		// data.
+		NotificationCentre.AgregarObservador(this, "Tienda.ItemsRecuperados");
+	}
+
+	private void EnEstado()
+	{
+		GameObject gameObject = GameObject.FindGameObjectWithTag("comunicacion");
+		if ((bool)gameObject)
+		{
+			ConectorAPI component = gameObject.GetComponent<ConectorAPI>();
+			component.ObtenerItemsDeTienda();
+		}
+	}
+
+	/// <summary>
+	/// Any notification causes a reload; the only one subscribed is Tienda.ItemsRecuperados.
+	/// </summary>
+	public void RecibirNotificacion(Notification n)
+	{
+		Construccion4 component = gameObjectConstruccion.GetComponent<Construccion4>();
+		if ((bool)component)
+		{
+			component.CargarBloquesConstruidos();
+		}
+	}
+
+	public Component ObtenerComponente()
+	{
+		return this;
+	}
+
+	private void Update()
+	{
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class GestionGameCenter : MonoBehaviour {
+	/// <summary>
+	/// Start this instance.
+	/// </summary>
+	void Start () 
+	{
+	}
+
+	/// <summary>
+	/// Inicia la sesión con GameCenter.
+	/// </summary>
+	public void IniciarSesionGameCenter()
+	{
+		// An already authenticated local user triggers no second sign-in request.
+		if (!UsuarioAutenticado)
+		{
+			Social.localUser.Authenticate (ProcesarAutenticacion); 
+		}
+	}
+
+	private void ProcesarAutenticacion( bool success )
+	{
+	}
+
+	/// <summary>
+	/// Determina si el usuario está autenticado con GameCenter.
+	/// </summary>
+	public bool UsuarioAutenticado
+	{
+		get{
+			// Read live from Social.localUser on every access.
+			return Social.localUser.authenticated;
+		}
+	}
+
+	/// <summary>
+	/// Update this instance.
+	/// </summary>
+	void Update () 
+	{
+	}
+}
