@@ -858,6 +858,11 @@ public class Construccion4 : MonoBehaviour, INotificable
 		}
 	}
 
+	public Component ObtenerComponente()
+	{
+		return this;
+	}
+
 	public void DestruirBloquesExistentes()
 	{
 		// Scans the whole scene for Bloque; cost grows with the number of placed blocks.

@@ -14,7 +14,7 @@ public class PeticionMMO
 	JSONNode datos;
 	Hashtable encabezados;
 	
-	public PeticionMMO( string url , JSONNode datos , Hashtable headers , bool incluirEncabezadosComunes=true , bool incluirAutenticacionActual=true )
+	public PeticionMMO( string url , JSONNode datos , Hashtable headers = null , bool incluirEncabezadosComunes=true , bool incluirAutenticacionActual=true )
 	{
 		this.url = url;
 		this.datos = datos;
