@@ -1,0 +1,122 @@
+using UnityEngine;
+
+/// <summary>
+/// Los constructores de escena del reproductor: crean los objetos que cada escena tiene, con sus
+/// componentes y los valores del inspector que lee src/. El arte es un marcador vacio.
+/// </summary>
+public static partial class Escenas
+{
+	/// <summary>Credenciales del cliente, las mismas del archivo de datos de ServidorAPI.</summary>
+	public const string NOMBRE_CLIENTE = "construarte";
+	public const string SECRETO_CLIENTE = "secreto-del-cliente";
+
+	public static void Registrar()
+	{
+		Motor.RegistrarEscena("Inicio", Inicio);
+		Motor.RegistrarEscena("Tutorial", Tutorial);
+		Motor.RegistrarEscena("Tuturial", Tutorial);
+		Motor.RegistrarEscena("EditorAvatar", EditorAvatar);
+		Motor.RegistrarEscena("EscenarioJugadorConstruir", EscenarioJugadorConstruir);
+		Motor.RegistrarEscena("CarreraRunning", CarreraRunning);
+		Motor.RegistrarEscena("TerceraPersonaCliente", TerceraPersonaCliente);
+		Motor.RegistrarEscena("TerceraPersonaServidor", TerceraPersonaServidor);
+		Motor.RegistrarEscena("TerceraPersonaServidorNuevo", TerceraPersonaServidorNuevo);
+		Motor.RegistrarEscena("PruebaAPI", PruebaAPI);
+		Motor.RegistrarEscena("Construccion", Construccion);
+		Motor.RegistrarEscena("Construccion2", Construccion2);
+		Motor.RegistrarEscena("Construccion3", Construccion3);
+	}
+
+	#region Ayudas
+
+	static GameObject Objeto(string nombre, GameObject padre = null, string etiqueta = null)
+	{
+		GameObject go = new GameObject(nombre);
+		if (padre != null) go.transform.parent = padre.transform;
+		if (etiqueta != null) go.tag = etiqueta;
+		return go;
+	}
+
+	static GameObject Inactivo(GameObject go)
+	{
+		go.SetActive(false);
+		return go;
+	}
+
+	static UILabel Etiqueta(string nombre, GameObject padre = null, string texto = "")
+	{
+		UILabel label = Objeto(nombre, padre).AddComponent<UILabel>();
+		label.text = texto;
+		return label;
+	}
+
+	/// <summary>Un boton de NGUI que lanza una notificacion al tocarlo.</summary>
+	static NotificacionEnClick Boton(string nombre, string notificacion, GameObject padre = null, string parametro = null, string valor = null)
+	{
+		NotificacionEnClick boton = Objeto(nombre, padre).AddComponent<NotificacionEnClick>();
+		boton.notificacion = notificacion;
+		boton.parametros = parametro == null ? new NotificacionEnClick.ParametrosNotificacion[0] :
+			new[] { new NotificacionEnClick.ParametrosNotificacion { nombreParametro = parametro, valorParametro = valor } };
+		return boton;
+	}
+
+	/// <summary>El objeto de comunicacion con la API, con las credenciales del cliente.</summary>
+	static ConectorAPI Comunicacion()
+	{
+		GameObject go = Objeto("Comunicacion", null, "comunicacion");
+		go.AddComponent<ServiciosMMO>();
+		ConectorAPI conector = go.AddComponent<ConectorAPI>();
+		conector.nombreCliente = NOMBRE_CLIENTE;
+		conector.secretoCliente = SECRETO_CLIENTE;
+		conector.usuario = "prueba";
+		conector.password = "prueba";
+		return conector;
+	}
+
+	static Camera Camara(string nombre, Vector3 posicion, Vector3 angulos)
+	{
+		GameObject go = Objeto(nombre, null, "MainCamera");
+		go.transform.position = posicion;
+		go.transform.rotation = Quaternion.Euler(angulos);
+		return go.AddComponent<Camera>();
+	}
+
+	static Material[] Materiales(int cantidad)
+	{
+		Material[] materiales = new Material[cantidad];
+		for (int i = 0; i < cantidad; i++) materiales[i] = new Material { name = "Material" + i };
+		return materiales;
+	}
+
+	/// <summary>
+	/// Un bloque: Bloque, AlternarMaterial con materiales vacios y seis puntos de snap a una unidad del centro.
+	/// </summary>
+	static GameObject PrefabBloque(string nombre)
+	{
+		GameObject bloque = Motor.CrearPrefab(nombre);
+		bloque.layer = 10;
+		bloque.AddComponent<Bloque>();
+		Renderer renderer = bloque.AddComponent<Renderer>();
+		AlternarMaterial alternar = bloque.AddComponent<AlternarMaterial>();
+		alternar.materialesDisponibles = Materiales(3);
+		alternar.rendererObjeto = renderer;
+		string[] nombres = { "snapUp", "snapDown", "snapLeft", "snapRight", "snapForward", "snapBackward" };
+		Vector3[] direcciones = { Vector3.up, Vector3.down, Vector3.left, Vector3.right, Vector3.forward, Vector3.back };
+		for (int i = 0; i < nombres.Length; i++)
+		{
+			GameObject punto = Objeto(nombres[i], bloque, "PuntoSnap");
+			punto.transform.localPosition = direcciones[i];
+		}
+		return bloque;
+	}
+
+	static GameObject Jugador(Vector3 posicion)
+	{
+		GameObject jugador = Objeto("Jugador", null, "Player");
+		jugador.transform.position = posicion;
+		jugador.AddComponent<Collider>();
+		return jugador;
+	}
+
+	#endregion
+}
