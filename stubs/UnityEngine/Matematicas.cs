@@ -171,7 +171,7 @@ namespace UnityEngine
 			double g = radianes * 180.0 / Math.PI % 360.0;
 			if (g < 0) g += 360.0;
 			g = Math.Round(g, 4);
-			return g >= 360.0 ? 0f : (float)g;
+			return g >= 360.0 ? 0f : (float)(g + 0.0);
 		}
 
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }

@@ -75,3 +75,25 @@ public abstract class PruebaDeEscena : PruebaDeJuego, IDisposable
 
 	protected static GameObject Objeto(string nombre) { return GameObject.Find(nombre); }
 }
+
+public abstract class PruebaDeAPI : PruebaDeEscena
+{
+	protected ConectorAPI conector;
+
+	protected PruebaDeAPI()
+	{
+		IniciarAPI();
+		Escena("PruebaAPI");
+		conector = UnityEngine.Object.FindObjectsOfType<ConectorAPI>().Single();
+	}
+
+	/// <summary>Hace la accion y espera la notificacion; devuelve sus datos.</summary>
+	protected System.Collections.Hashtable Esperar(string notificacion, Action accion)
+	{
+		Oyente oyente = new GameObject("Oyente " + notificacion).AddComponent<Oyente>();
+		NotificationCentre.AgregarObservador(oyente, notificacion);
+		accion();
+		EsperarHasta(() => oyente.recibidas.Count > 0);
+		return oyente.recibidas[0].data;
+	}
+}
