@@ -1,8 +1,5 @@
 public static partial class Escenas
 {
-	static void Inicio() { }
-	static void Tutorial() { }
-	static void EditorAvatar() { }
 	static void EscenarioJugadorConstruir() { }
 	static void CarreraRunning() { }
 	static void TerceraPersonaCliente() { }

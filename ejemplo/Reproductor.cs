@@ -30,7 +30,7 @@ public class Reproductor
 		string usuario = Environment.GetEnvironmentVariable("NORMA_USUARIO");
 		Debug.Log("Pagina: " + funcion);
 		if (funcion != "solicitarLogin" || string.IsNullOrEmpty(usuario)) return;
-		Motor.EnFrameSiguiente(() =>
+		Motor.Despues(0.1f, () =>
 		{
 			GestionNorma gestion = UnityEngine.Object.FindObjectsOfType<GestionNorma>().FirstOrDefault();
 			if (gestion != null) gestion.gameObject.SendMessage("HelloGame", usuario);

@@ -22,6 +22,12 @@ public class GestionGameCenter : MonoBehaviour {
 
 	private void ProcesarAutenticacion( bool success )
 	{
+		// Con la sesion iniciada se guarda el id del jugador y se avisa al login
+		if (success)
+		{
+			PlayerPrefs.SetString("Jugador.IdGameCenter", Social.localUser.id);
+			NotificationCentre.LanzarNotificacion(this, "GameCenter.JugadorAutenticado");
+		}
 	}
 
 	/// <summary>

@@ -38,12 +38,12 @@ public static class FB
 
 	public static void Init(Facebook.InitDelegate alIniciar, Facebook.HideUnityDelegate alOcultar)
 	{
-		Motor.EnFrameSiguiente(() => alIniciar());
+		Motor.Despues(0f, () => alIniciar());
 	}
 
 	public static void Login(string permisos, Facebook.FacebookDelegate respuesta)
 	{
-		Motor.EnFrameSiguiente(() =>
+		Motor.Despues(0.1f, () =>
 		{
 			JSONNode perfil = JSON.Parse(Perfil);
 			conectado = perfil != null && !string.IsNullOrEmpty(perfil["id"]);
@@ -54,7 +54,7 @@ public static class FB
 
 	public static void API(string consulta, Facebook.HttpMethod metodo, Facebook.FacebookDelegate respuesta)
 	{
-		Motor.EnFrameSiguiente(() =>
+		Motor.Despues(0.1f, () =>
 		{
 			if (conectado && consulta == "/v2.1/me") respuesta(new FBResult(Perfil, null));
 			else respuesta(new FBResult(string.Empty, conectado ? "Consulta desconocida" : "Sin sesion"));

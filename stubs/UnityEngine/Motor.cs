@@ -14,7 +14,7 @@ namespace UnityEngine
 		static List<GameObject> objetos = new List<GameObject>();
 		static List<GameObject> prefabs = new List<GameObject>();
 		static List<Object> pendientesDeDestruir = new List<Object>();
-		static List<Action> siguienteFrame = new List<Action>();
+		static List<KeyValuePair<double, Action>> programadas = new List<KeyValuePair<double, Action>>();
 		static Dictionary<string, Action> escenas = new Dictionary<string, Action>();
 		static List<string> ordenEscenas = new List<string>();
 		static string escenaPendiente;
@@ -107,9 +107,9 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.Avanzar();
-			List<Action> acciones = siguienteFrame;
-			siguienteFrame = new List<Action>();
-			foreach (Action a in acciones) Proteger(a);
+			List<KeyValuePair<double, Action>> listas = programadas.Where(p => p.Key <= Time.tiempo + 1e-4).ToList();
+			programadas.RemoveAll(listas.Contains);
+			foreach (KeyValuePair<double, Action> p in listas) Proteger(p.Value);
 
 			List<Component> activos = ComponentesActivos();
 			foreach (Component c in activos)
@@ -208,8 +208,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Runs an action at the start of the next frame (the answers of the stand-in services).</summary>
-		public static void EnFrameSiguiente(Action accion) { siguienteFrame.Add(accion); }
+		/// <summary>Runs an action at the start of a later frame, that many seconds on (the answers of the stand-in services).</summary>
+		public static void Despues(float segundos, Action accion) { programadas.Add(new KeyValuePair<double, Action>(Time.tiempo + Math.Max(segundos, PASO), accion)); }
 
 		#endregion
 
@@ -416,7 +416,7 @@ namespace UnityEngine
 			objetos.Clear();
 			prefabs.Clear();
 			pendientesDeDestruir.Clear();
-			siguienteFrame.Clear();
+			programadas.Clear();
 			escenaPendiente = null;
 			Application.nombreEscena = string.Empty;
 			Application.indiceEscena = -1;

@@ -170,7 +170,7 @@ namespace UnityEngine
 
 			public void Authenticate(Action<bool> respuesta)
 			{
-				Motor.EnFrameSiguiente(() =>
+				Motor.Despues(0.1f, () =>
 				{
 					string idJugador = Environment.GetEnvironmentVariable("GAMECENTER_ID");
 					authenticated = !string.IsNullOrEmpty(idJugador);
