@@ -59,6 +59,9 @@ public static partial class Escenas
 			GameObject item = Objeto("Articulo" + id, tienda);
 			GameObject comprar = Boton("Item" + id, "Tienda.ClickEnItem", item, "idItem", "" + id).gameObject;
 			GameObject comprado = Inactivo(Etiqueta("Comprado" + id, item, "Comprado").gameObject);
+			NotificacionEnClick quitar = comprado.AddComponent<NotificacionEnClick>();
+			quitar.notificacion = "Tienda.ClickEnItem";
+			quitar.parametros = new[] { new NotificacionEnClick.ParametrosNotificacion { nombreParametro = "idItem", valorParametro = "" + id } };
 			GameObject candado = Inactivo(Objeto("Candado" + id, item));
 			botones.Add(new BotonesObjetosComprados { idObjeto = id, botonComprar = comprar, labelComprado = comprado });
 			candados.Add(new ManejadorCandado.ObjetoBloqueable { id = "" + id, gameobjectCandado = candado });

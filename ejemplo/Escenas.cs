@@ -102,11 +102,13 @@ public static partial class Escenas
 		alternar.rendererObjeto = renderer;
 		string[] nombres = { "snapUp", "snapDown", "snapLeft", "snapRight", "snapForward", "snapBackward" };
 		Vector3[] direcciones = { Vector3.up, Vector3.down, Vector3.left, Vector3.right, Vector3.forward, Vector3.back };
+		Transform[] puntos = new Transform[nombres.Length];
 		for (int i = 0; i < nombres.Length; i++)
 		{
-			GameObject punto = Objeto(nombres[i], bloque, "PuntoSnap");
-			punto.transform.localPosition = direcciones[i];
+			puntos[i] = Objeto(nombres[i], bloque, "PuntoSnap").transform;
+			puntos[i].localPosition = direcciones[i];
 		}
+		bloque.GetComponent<Bloque>().puntosDeSnap = puntos;
 		return bloque;
 	}
 

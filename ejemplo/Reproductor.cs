@@ -91,7 +91,7 @@ public class Reproductor
 		salida.WriteLine("Controles:");
 		foreach (GUI.Control c in GUI.Controles)
 		{
-			salida.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} \"{1}\" en {2}{3}", c.tipo, c.texto, c.rect, c.habilitado ? string.Empty : " (deshabilitado)"));
+			salida.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} \"{1}\" en {2}{3}", c.tipo, c.texto.Replace("\n", "\\n"), c.rect, c.habilitado ? string.Empty : " (deshabilitado)"));
 		}
 	}
 

@@ -9,6 +9,8 @@ namespace UnityEngine
 	public class WWW
 	{
 		static HttpClient cliente = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly object cerrojo = new object();
+		static Task ultima = Task.CompletedTask;
 		Task<string> tarea;
 		string textoError;
 
@@ -30,7 +32,12 @@ namespace UnityEngine
 					else peticion.Headers.TryAddWithoutValidation(clave, valor);
 				}
 			}
-			tarea = Enviar(peticion);
+			// one request at a time, in the order they were made, as over a single connection
+			lock (cerrojo)
+			{
+				tarea = ultima.ContinueWith(t => Enviar(peticion)).Unwrap();
+				ultima = tarea;
+			}
 		}
 
 		async Task<string> Enviar(HttpRequestMessage peticion)

@@ -12,12 +12,13 @@ using Xunit;
 public abstract class PruebaDeEscena : PruebaDeJuego, IDisposable
 {
 	protected Reproductor reproductor;
+	protected System.IO.StringWriter salida = new System.IO.StringWriter();
 	protected Servidor api;
 
 	protected PruebaDeEscena()
 	{
 		Escenas.Registrar();
-		reproductor = new Reproductor(System.IO.TextWriter.Null);
+		reproductor = new Reproductor(salida);
 	}
 
 	protected void IniciarAPI()
@@ -48,6 +49,7 @@ public abstract class PruebaDeEscena : PruebaDeJuego, IDisposable
 		foreach (string linea in lineas)
 		{
 			reproductor.Ejecutar(linea);
+			Assert.DoesNotContain("No se pudo", salida.ToString());
 			Motor.Frame();
 			while (reproductor.Esperando) Motor.Frame();
 		}
