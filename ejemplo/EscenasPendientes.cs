@@ -1,6 +1,5 @@
 public static partial class Escenas
 {
-	static void CarreraRunning() { }
 	static void TerceraPersonaCliente() { }
 	static void TerceraPersonaServidor() { }
 	static void TerceraPersonaServidorNuevo() { }
