@@ -20,7 +20,6 @@ public static partial class Escenas
 		Motor.RegistrarEscena("CarreraRunning", CarreraRunning);
 		Motor.RegistrarEscena("TerceraPersonaCliente", TerceraPersonaCliente);
 		Motor.RegistrarEscena("TerceraPersonaServidor", TerceraPersonaServidor);
-		Motor.RegistrarEscena("TerceraPersonaServidorNuevo", TerceraPersonaServidorNuevo);
 		Motor.RegistrarEscena("PruebaAPI", PruebaAPI);
 		Motor.RegistrarEscena("Construccion", Construccion);
 		Motor.RegistrarEscena("Construccion2", Construccion2);

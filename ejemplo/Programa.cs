@@ -13,6 +13,7 @@ public static class Programa
 	public static void Main(string[] args)
 	{
 		Escenas.Registrar();
+		Escenas.Variante = args.Length > 1 ? args[1] : string.Empty;
 		Reproductor reproductor = new Reproductor(Console.Out);
 		Motor.CargarEscena(args.Length > 0 ? args[0] : "Inicio");
 

@@ -35,7 +35,7 @@ public class AvatarCreator : uLink.MonoBehaviour
    // After the initial delivery, the entity is here wherever it is instantiated.
 	private void uLink_OnNetworkInstantiate(uLink.NetworkMessageInfo msg) {
 
-		uLink.NetworkPlayer p = uLink.Network.player;
+		uLink.NetworkPlayer p = msg.networkView.owner;
 		p.localData = this;
 		
 		DatosAvatar datos = new DatosAvatar();

@@ -10,6 +10,7 @@ public abstract class PruebaDeJuego
 	protected PruebaDeJuego()
 	{
 		Motor.Reiniciar();
+		Debug.Salida = System.Console.WriteLine;
 	}
 }
 
