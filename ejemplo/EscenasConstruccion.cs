@@ -3,43 +3,44 @@ using UnityEngine;
 /// <summary>Las escenas de los constructores de bloques en pantalla (IMGUI).</summary>
 public static partial class Escenas
 {
+	/// <summary>El jugador, la camara principal, los prefabs de bloque y de vista previa, y el objeto del constructor.</summary>
+	static GameObject EscenaDeConstructor(out Transform jugador, out GameObject prefab, out GameObject seleccionado)
+	{
+		jugador = Jugador(Vector3.zero).transform;
+		Camara("Camara", new Vector3(0, 10, -10), new Vector3(45, 0, 0));
+		prefab = PrefabBloque("Bloque");
+		seleccionado = PrefabBloque("BloqueSeleccionado");
+		return Objeto("Construccion");
+	}
+
 	static void Construccion()
 	{
-		Transform jugador = Jugador(Vector3.zero).transform;
-		Camara("Camara", new Vector3(0, 10, -10), new Vector3(45, 0, 0));
-		GameObject prefab = PrefabBloque("Bloque"), seleccionado = PrefabBloque("BloqueSeleccionado");
-		GameObject go = Objeto("Construccion");
-		global::Construccion construccion = go.AddComponent<global::Construccion>();
+		Transform jugador; GameObject prefab, seleccionado;
+		global::Construccion construccion = EscenaDeConstructor(out jugador, out prefab, out seleccionado).AddComponent<global::Construccion>();
 		construccion.jugador = jugador;
 		construccion.bloques = new global::Construccion.BloqueConstruccion[4];
 		for (int i = 0; i < 4; i++) construccion.bloques[i] = new global::Construccion.BloqueConstruccion { prefab = prefab, prefabSeleccionado = seleccionado };
-		go.AddComponent<ConstruccionGUI>();
+		construccion.gameObject.AddComponent<ConstruccionGUI>();
 	}
 
 	static void Construccion2()
 	{
-		Transform jugador = Jugador(Vector3.zero).transform;
-		Camara("Camara", new Vector3(0, 10, -10), new Vector3(45, 0, 0));
-		GameObject prefab = PrefabBloque("Bloque"), seleccionado = PrefabBloque("BloqueSeleccionado");
-		GameObject go = Objeto("Construccion");
-		global::Construccion2 construccion = go.AddComponent<global::Construccion2>();
+		Transform jugador; GameObject prefab, seleccionado;
+		global::Construccion2 construccion = EscenaDeConstructor(out jugador, out prefab, out seleccionado).AddComponent<global::Construccion2>();
 		construccion.jugador = jugador;
 		construccion.bloques = new global::Construccion2.BloqueConstruccion[4];
 		for (int i = 0; i < 4; i++) construccion.bloques[i] = new global::Construccion2.BloqueConstruccion { prefab = prefab, prefabSeleccionado = seleccionado };
-		go.AddComponent<ConstruccionGUI2>();
+		construccion.gameObject.AddComponent<ConstruccionGUI2>();
 	}
 
 	static void Construccion3()
 	{
-		Transform jugador = Jugador(Vector3.zero).transform;
-		Camara("Camara", new Vector3(0, 10, -10), new Vector3(45, 0, 0));
-		GameObject prefab = PrefabBloque("Bloque"), seleccionado = PrefabBloque("BloqueSeleccionado");
-		GameObject go = Objeto("Construccion");
-		global::Construccion3 construccion = go.AddComponent<global::Construccion3>();
+		Transform jugador; GameObject prefab, seleccionado;
+		global::Construccion3 construccion = EscenaDeConstructor(out jugador, out prefab, out seleccionado).AddComponent<global::Construccion3>();
 		construccion.jugador = jugador;
 		construccion.bloques = new global::Construccion3.BloqueConstruccion[4];
 		for (int i = 0; i < 4; i++) construccion.bloques[i] = new global::Construccion3.BloqueConstruccion { prefab = prefab, prefabSeleccionado = seleccionado };
-		go.AddComponent<ConstruccionGUI3>();
+		construccion.gameObject.AddComponent<ConstruccionGUI3>();
 	}
 
 	static void PruebaAPI()

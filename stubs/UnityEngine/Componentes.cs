@@ -9,14 +9,13 @@ namespace UnityEngine
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 
 		public static Camera main
 		{
 			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
 		}
 
-		float Focal { get { return Screen.height / 2f / (float)Math.Tan(fieldOfView * Math.PI / 360.0); } }
+		float Focal { get { return Screen.height / 2f / (float)Math.Tan(Math.PI / 6.0); } }
 
 		public Ray ScreenPointToRay(Vector3 punto)
 		{
@@ -94,8 +93,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-
 		public void Play() { Debug.Log("Audio: " + name + " suena"); }
 		public void PlayOneShot(AudioClip sonido) { Debug.Log("Audio: " + name + " suena " + (sonido != null ? sonido.name : string.Empty)); }
 	}

@@ -29,8 +29,6 @@ namespace UnityEngine
 			if (!ordenEscenas.Contains(nombre)) ordenEscenas.Add(nombre);
 		}
 
-		public static IEnumerable<string> Escenas { get { return ordenEscenas; } }
-
 		/// <summary>Makes a GameObject outside the scene: Instantiate clones it.</summary>
 		public static GameObject CrearPrefab(string nombre)
 		{

@@ -182,8 +182,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopAllCoroutines() { corrutinas.Clear(); }
-
 		public void Invoke(string metodo, float tiempo)
 		{
 			invocaciones.Add(new Invocacion { metodo = metodo, momento = Time.time + tiempo, repetir = -1f });
@@ -225,15 +223,14 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(localScale, p); }
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(localScale, p); }
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
 		}
 
-		public Transform root { get { return padre == null ? this : padre.root; } }
-		public int childCount { get { return hijos.Count; } }
+		internal Transform root { get { return padre == null ? this : padre.root; } }
 
 		public Transform parent
 		{
@@ -256,7 +253,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string nombre) { return hijos.FirstOrDefault(h => !h.destruido && h.gameObject.name == nombre); }
-		public Transform Find(string nombre) { return FindChild(nombre); }
 
 		public IEnumerator GetEnumerator() { return hijos.ToList().GetEnumerator(); }
 	}

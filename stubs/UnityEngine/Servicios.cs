@@ -13,27 +13,16 @@ namespace UnityEngine
 
 		public static float time { get { return (float)tiempo; } }
 		public static float deltaTime { get { return Motor.PASO * timeScale; } }
-		public static int frameCount { get { return Motor.frame; } }
 
 		internal static void Avanzar() { tiempo += Motor.PASO; }
 	}
 
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Delete,
-		UpArrow, DownArrow, RightArrow, LeftArrow,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		Mouse0, Mouse1
-	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None, Backspace, Return, Escape, Space }
 
 	public struct Touch
 	{
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public TouchPhase phase;
 	}
 
 	/// <summary>What the player feeds for one frame; emptied after the frame.</summary>
@@ -43,12 +32,10 @@ namespace UnityEngine
 		static bool clic;
 		static HashSet<KeyCode> teclas = new HashSet<KeyCode>();
 		static string texto = string.Empty;
-		static List<Touch> toques = new List<Touch>();
-		static Dictionary<string, float> ejes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get { return raton; } }
 		public static string inputString { get { return texto; } }
-		public static int touchCount { get { return toques.Count; } }
+		public static int touchCount { get { return 0; } }
 
 		public static bool GetMouseButtonDown(int boton) { return clic && boton == 0; }
 		public static bool GetMouseButtonUp(int boton) { return clic && boton == 0; }
@@ -56,8 +43,8 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode tecla) { return teclas.Contains(tecla); }
 		public static bool GetKeyUp(KeyCode tecla) { return teclas.Contains(tecla); }
 		public static bool GetKey(KeyCode tecla) { return teclas.Contains(tecla); }
-		public static Touch GetTouch(int i) { return toques[i]; }
-		public static float GetAxis(string eje) { float v; return ejes.TryGetValue(eje, out v) ? v : 0f; }
+		public static Touch GetTouch(int i) { throw new ArgumentOutOfRangeException("i"); }
+		public static float GetAxis(string eje) { return 0f; }
 
 		/// <summary>A click at a screen point given with y downwards, as the IMGUI rects are.</summary>
 		public static void SimularClic(float x, float y)
@@ -70,16 +57,12 @@ namespace UnityEngine
 
 		public static void SimularTexto(string t) { texto += t; }
 		public static void SimularTecla(KeyCode tecla) { teclas.Add(tecla); }
-		public static void SimularToques(params Touch[] t) { toques = t.ToList(); }
-		public static void SimularEje(string eje, float valor) { ejes[eje] = valor; }
 
 		internal static void Limpiar()
 		{
 			clic = false;
 			teclas.Clear();
 			texto = string.Empty;
-			toques.Clear();
-			ejes.Clear();
 			GUI.puntoClic = null;
 		}
 	}
@@ -95,7 +78,6 @@ namespace UnityEngine
 		public static int GetInt(string clave, int defecto = 0) { object v; return valores.TryGetValue(clave, out v) && v is int ? (int)v : defecto; }
 		public static float GetFloat(string clave, float defecto = 0f) { object v; return valores.TryGetValue(clave, out v) && v is float ? (float)v : defecto; }
 		public static string GetString(string clave, string defecto = "") { object v; return valores.TryGetValue(clave, out v) && v is string ? (string)v : defecto; }
-		public static bool HasKey(string clave) { return valores.ContainsKey(clave); }
 		public static void DeleteKey(string clave) { valores.Remove(clave); }
 		public static void DeleteAll() { valores.Clear(); }
 		public static void Save() { }
@@ -111,7 +93,6 @@ namespace UnityEngine
 		public static Action<string> Salida = Console.WriteLine;
 
 		public static void Log(object mensaje) { Salida(Convert.ToString(mensaje, CultureInfo.InvariantCulture)); }
-		public static void LogWarning(object mensaje) { Salida("Warning: " + mensaje); }
 		public static void LogError(object mensaje) { Salida("Error: " + mensaje); }
 	}
 

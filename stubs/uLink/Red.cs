@@ -169,12 +169,6 @@ namespace uLink
 					datosDeIngreso[c.jugador] = new BitStream(Decodificar(m["datos"]));
 					NetworkPlayerApproval aprobacion = new NetworkPlayerApproval { player = nuevo, loginData = new BitStream(Decodificar(m["datos"])) };
 					ATodos("uLink_OnPlayerApproval", aprobacion);
-					if (!aprobacion.aprobado)
-					{
-						c.Enviar(new JsonObject { ["t"] = "rechazado" });
-						c.Cerrar();
-						return;
-					}
 					c.aprobado = true;
 					c.Enviar(new JsonObject { ["t"] = "aprobado", ["jugador"] = c.jugador, ["datos"] = Codificar(aprobacion.datos) });
 					foreach (JsonObject i in instanciaciones) c.Enviar(i);
@@ -185,10 +179,6 @@ namespace uLink
 					datosAprobacion = new BitStream(Decodificar(m["datos"]));
 					cliente = true;
 					ATodos("uLink_OnConnectedToServer", new IPEndPoint(IPAddress.Loopback, puerto));
-					break;
-				case "rechazado":
-					Debug.Log("uLink: conexion rechazada por el servidor");
-					ATodos("uLink_OnFailedToConnect", NetworkConnectionError.ConnectionFailed);
 					break;
 				case "instanciar":
 					string nombre = (int)m["dueno"] == jugadorLocal.id ? (string)m["propietario"] : (string)m["proxy"];
@@ -377,7 +367,7 @@ namespace uLink
 			object[] argumentos = Decodificar(m["args"]);
 			foreach (NetworkView v in Vistas((int)m["vista"]))
 			{
-				NetworkMessageInfo info = new NetworkMessageInfo { networkView = v, sender = new NetworkPlayer((int)m["emisor"]), timestamp = Time.time };
+				NetworkMessageInfo info = new NetworkMessageInfo { networkView = v, sender = new NetworkPlayer((int)m["emisor"]) };
 				foreach (Component c in v.gameObject.GetComponents<Component>())
 				{
 					foreach (MethodInfo metodo in Motor.Metodos(c.GetType(), (string)m["metodo"]).Where(x => x.GetCustomAttribute<RPC>() != null))

@@ -13,7 +13,7 @@ namespace uLink
 
 	public enum RPCMode { Server, Clients, Others, All }
 
-	public enum NetworkConnectionError { NoError, ConnectionFailed, AlreadyConnectedToServer, InvalidPassword }
+	public enum NetworkConnectionError { NoError, ConnectionFailed, AlreadyConnectedToServer }
 
 	public enum NetworkDisconnection { Disconnected, LostConnection }
 
@@ -76,30 +76,25 @@ namespace uLink
 	{
 		public NetworkView networkView;
 		public NetworkPlayer sender;
-		public double timestamp;
 	}
 
 	public class NetworkPlayerApproval
 	{
-		internal bool aprobado = true;
 		internal object[] datos = new object[0];
 		public NetworkPlayer player;
 		public BitStream loginData;
 
 		public void Approve(params object[] datos)
 		{
-			aprobado = true;
 			this.datos = datos;
 		}
 
-		public void Deny() { aprobado = false; }
 	}
 
 	public class HostData
 	{
 		public string ipAddress = "127.0.0.1";
 		public int port;
-		public string gameName;
 	}
 
 	/// <summary>A master server (a server that commands others): not rebuilt; registrations are logged.</summary>

@@ -95,7 +95,10 @@ public class PruebasConstruccion : PruebaDeEscena
 	[Fact]
 	public void ElLugarDelJugadorSeGuardaAlIrseYVuelveAlRegresar()
 	{
+		PlayerPrefs.SetInt("Jugador.Avatar.Cuerpo", 2);
 		AbrirEscena();
+		Assert.True(Objeto("Jugador").transform.FindChild("Cuerpo2").gameObject.activeSelf);
+		Assert.False(Objeto("Jugador").transform.FindChild("Cuerpo1").gameObject.activeSelf);
 		Transform jugador = Objeto("Jugador").transform;
 		jugador.position = new Vector3(3, 0, 4);
 		jugador.rotation = Quaternion.Euler(0, 90, 0);

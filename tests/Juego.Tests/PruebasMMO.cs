@@ -36,7 +36,7 @@ public class PruebasMMO : PruebaDeEscena
 			servidor.EsperarTexto("MasterServer", Frame);
 			Conectar();
 			GameObject propio = Objeto("AvatarDueno(Clone)");
-			Assert.NotNull(propio.transform.FindChild("Cuerpo3").gameObject.activeSelf ? propio : null);
+			Assert.True(propio.transform.FindChild("Cuerpo3").gameObject.activeSelf);
 			EsperarHasta(() => Mensajes().Contains("Ana has joined") && UnityEngine.Object.FindObjectsOfType<PickMoneda>().Length == 2);
 			servidor.Enviar("ver");
 			servidor.EsperarTexto("Nombre \"Ana\"", Frame);
@@ -58,7 +58,7 @@ public class PruebasMMO : PruebaDeEscena
 				EsperarHasta(() => Mensajes().Contains("jugador: hola") && proxy.transform.FindChild("Globo2") != null);
 				Assert.Single(proxy.transform.FindChild("Cuerpo1").GetComponent<Animator>().disparadores, d => d.StartsWith("baile_"));
 				Motor.CorrerSegundos(2.1f);
-				Assert.Null(proxy.transform.FindChild("Globo2").gameObject.activeSelf ? proxy : null);
+				Assert.False(proxy.transform.FindChild("Globo2").gameObject.activeSelf);
 
 				Comandos("teclear \\nhola a todos\\n");
 				otro.Enviar("esperar 0.5");
@@ -95,10 +95,10 @@ public class PruebasMMO : PruebaDeEscena
 	}
 
 	[Fact]
-	public void SinServidorLaConexionFalla()
+	public void SinServidorLaConexionAutomaticaFalla()
 	{
+		PlayerPrefs.SetInt("TutorialVisto", 1);
 		Escena("TerceraPersonaCliente");
-		Comandos("tocar Conectar");
 		EsperarHasta(() => registro.ToList().Any(l => l.StartsWith("uLink: no se pudo conectar con 127.0.0.1:7101")));
 		Assert.Equal(0, PlayerPrefs.GetInt("Multiplayer.Conectado"));
 		Assert.Null(Objeto("AvatarDueno(Clone)"));

@@ -16,6 +16,8 @@ public class PruebasTutorial : PruebaDeEscena
 	[Fact]
 	public void ElTutorialVaDeInicioHastaElFinYLoMarcaVisto()
 	{
+		System.Collections.Generic.List<string> registro = new System.Collections.Generic.List<string>();
+		Debug.Salida = registro.Add;
 		Escena("Inicio");
 		Motor.Frame();
 		Assert.Equal("Tutorial", Application.loadedLevelName);
@@ -29,6 +31,7 @@ public class PruebasTutorial : PruebaDeEscena
 		Comandos("tocar ContinuarSlide1", "esperar 0.2");
 		Assert.Equal("Slide2", Estado());
 		Assert.NotNull(Objeto("Ayuda"));
+		Assert.Contains("Audio: Efectos suena clic", registro);
 
 		Comandos("tocar ContinuarSlide2", "esperar 0.5");
 		Assert.Equal("Dragon", Estado());
