@@ -34,6 +34,8 @@ public class PruebasIngreso : PruebaDeEscena
 		Assert.Equal(2000, PlayerPrefs.GetInt("Jugador.draguiMonedas"));
 		Assert.Equal("Ana", PlayerPrefs.GetString("Jugador.Nombres"));
 		Assert.Equal("1990-02-03", PlayerPrefs.GetString("Jugador.FechaDeNacimiento"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Jugador.Avatar.Cuerpo"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Jugador.Avatar.Pelo", -1));
 
 		ana.tutorialVisto = 1;
 		Motor.Reiniciar();
