@@ -20,8 +20,8 @@ namespace UnityEngine
 		static string escenaPendiente;
 		static bool creandoPrefab;
 		internal static bool construyendo;
-		public static int frame;
-		public static event Action AlReiniciar;
+		internal static int frame;
+		internal static event Action AlReiniciar;
 
 		public static void RegistrarEscena(string nombre, Action constructor)
 		{

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string nombre)
 		{
 			name = nombre;
@@ -60,7 +59,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)componentes[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activo; } }
 		public bool activeInHierarchy
 		{
@@ -75,7 +73,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return componentes.Where(c => !c.destruido).OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(Type tipo) { return componentes.FirstOrDefault(c => !c.destruido && tipo.IsInstanceOfType(c)); }
 		public Component GetComponent(string tipo) { return componentes.FirstOrDefault(c => !c.destruido && c.GetType().Name == tipo); }
 		public T[] GetComponents<T>() { return componentes.Where(c => !c.destruido).OfType<T>().ToArray(); }
 		public T[] GetComponentsInChildren<T>()
@@ -123,8 +120,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return gameObjectInterno.GetComponent<T>(); }
 		public Component GetComponent(string tipo) { return gameObjectInterno.GetComponent(tipo); }
-		public T[] GetComponents<T>() { return gameObjectInterno.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObjectInterno.GetComponentsInChildren<T>(); }
 
 		public void SendMessage(string metodo) { gameObjectInterno.SendMessage(metodo); }
 		public void SendMessage(string metodo, object valor) { gameObjectInterno.SendMessage(metodo, valor); }
