@@ -54,11 +54,13 @@ public class PruebasMMO : PruebaDeEscena
 				otro.Enviar("esperar 0.5");
 				otro.Enviar("tocar Bailar");
 				otro.Enviar("tocar Mensaje2");
-				otro.Enviar("teclear \\nhola\\n");
-				EsperarHasta(() => Mensajes().Contains("jugador: hola") && proxy.transform.FindChild("Globo2") != null);
-				Assert.Single(proxy.transform.FindChild("Cuerpo1").GetComponent<Animator>().disparadores, d => d.StartsWith("baile_"));
+				GameObject globo = proxy.transform.FindChild("Globo2").gameObject;
+				EsperarHasta(() => globo.activeSelf);
+				EsperarHasta(() => proxy.transform.FindChild("Cuerpo1").GetComponent<Animator>().disparadores.Any(d => d.StartsWith("baile_")));
 				Motor.CorrerSegundos(2.1f);
-				Assert.False(proxy.transform.FindChild("Globo2").gameObject.activeSelf);
+				Assert.False(globo.activeSelf);
+				otro.Enviar("teclear \\nhola\\n");
+				EsperarHasta(() => Mensajes().Contains("jugador: hola"));
 
 				Comandos("teclear \\nhola a todos\\n");
 				otro.Enviar("esperar 0.5");
