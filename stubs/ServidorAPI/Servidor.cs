@@ -65,14 +65,22 @@ namespace ServidorAPI
 				HttpListenerContext contexto;
 				try { contexto = escucha.GetContext(); }
 				catch (Exception) { return; }
-				string cuerpo = new StreamReader(contexto.Request.InputStream, Encoding.UTF8).ReadToEnd();
-				string cliente = (contexto.Request.Headers["authorization"] ?? string.Empty).Replace("Bearer", string.Empty).Trim();
-				string respuesta;
-				lock (cerrojo) respuesta = Responder(cuerpo, cliente).ToJsonString();
-				byte[] bytes = Encoding.UTF8.GetBytes(respuesta);
-				contexto.Response.ContentType = "application/json";
-				contexto.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				contexto.Response.Close();
+				try
+				{
+					string cuerpo = new StreamReader(contexto.Request.InputStream, Encoding.UTF8).ReadToEnd();
+					string cliente = (contexto.Request.Headers["authorization"] ?? string.Empty).Replace("Bearer", string.Empty).Trim();
+					string respuesta;
+					lock (cerrojo) respuesta = Responder(cuerpo, cliente).ToJsonString();
+					byte[] bytes = Encoding.UTF8.GetBytes(respuesta);
+					contexto.Response.ContentType = "application/json";
+					contexto.Response.OutputStream.Write(bytes, 0, bytes.Length);
+					contexto.Response.Close();
+				}
+				catch (Exception e)
+				{
+					// the server was stopped or the client went away mid-answer
+					Console.WriteLine("ServidorAPI: " + e.Message);
+				}
 			}
 		}
 

@@ -139,9 +139,12 @@ namespace uLink
 				while (true)
 				{
 					Conexion c = new Conexion();
-					try { c.tcp = propia.AcceptTcpClient(); }
+					try
+					{
+						c.tcp = propia.AcceptTcpClient();
+						c.Abrir();
+					}
 					catch (Exception) { return; }
-					c.Abrir();
 					Encolar(gen, () => conexiones.Add(c));
 					Leer(c, gen);
 				}
