@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Interpreta los comandos del usuario: esperar, clic, tocar, escribir, teclear, tecla, entrar,
-/// salirde, ver, prefs y salir. Hace tambien de pagina de Norma para ExternalCall.
+/// salirde, pref, ver, prefs y salir. Hace tambien de pagina de Norma para ExternalCall.
 /// </summary>
 public class Reproductor
 {
@@ -55,6 +55,7 @@ public class Reproductor
 				case "tecla": Input.SimularTecla((KeyCode)Enum.Parse(typeof(KeyCode), partes[1], true)); break;
 				case "entrar": Disparar(partes, "OnTriggerEnter"); break;
 				case "salirde": Disparar(partes, "OnTriggerExit"); break;
+				case "pref": PlayerPrefs.SetString(partes[1], partes.Length > 2 ? partes[2] : string.Empty); break;
 				case "ver": Ver(); break;
 				case "prefs": foreach (string p in PlayerPrefs.Listar()) salida.WriteLine("  " + p); break;
 				case "salir": Terminado = true; break;

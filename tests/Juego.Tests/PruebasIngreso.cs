@@ -15,10 +15,10 @@ public class PruebasIngreso : PruebaDeEscena
 
 	string Estado() { return PlayerPrefs.GetString("Tutorial.EstadoActual"); }
 
-	void EntrarAlTutorial(string estado = null)
+	void EntrarAlTutorial(string estado)
 	{
-		if (estado != null) PlayerPrefs.SetString("Tutorial.EstadoActual", estado);
 		Escena("Tutorial");
+		Comandos("pref Tutorial.EstadoActual " + estado);
 	}
 
 	[Fact]
