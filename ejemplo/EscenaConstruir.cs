@@ -17,9 +17,11 @@ public static partial class Escenas
 
 		GameObject jugador = Jugador(Vector3.zero);
 		jugador.AddComponent<CargarConfiguracionAvatar>().avatares = ModelosAvatar(jugador);
+		Suelo();
 
 		Camera camara = Camara("CamaraConstruccion", new Vector3(0, 15, -10), new Vector3(50, 0, 0));
 		CamaraConstruccion camaraConstruccion = camara.gameObject.AddComponent<CamaraConstruccion>();
+		camaraConstruccion.suelo = 1 << 8;
 		Objeto("PinchZoom", null, "pinchZoom").AddComponent<PinchZoom>();
 		GameObject minimapa = Objeto("CamaraMinimapa");
 		UIViewport vista = minimapa.AddComponent<Camera>().gameObject.AddComponent<UIViewport>();
@@ -38,7 +40,7 @@ public static partial class Escenas
 		List<ConstruccionGUI4.MapaIconosMenuConstruir> iconos = new List<ConstruccionGUI4.MapaIconosMenuConstruir>();
 		for (int i = 0; i < IDS_BLOQUES.Length; i++)
 		{
-			bloques.Add(new Construccion4.BloqueConstruccion { idItem = IDS_BLOQUES[i], prefab = PrefabBloque(NOMBRES_BLOQUES[i]), prefabSeleccionado = PrefabBloque(NOMBRES_BLOQUES[i] + "Seleccionado") });
+			bloques.Add(new Construccion4.BloqueConstruccion { idItem = IDS_BLOQUES[i], prefab = PrefabBloque(NOMBRES_BLOQUES[i], true), prefabSeleccionado = PrefabBloque(NOMBRES_BLOQUES[i] + "Seleccionado", false) });
 			GameObject icono = Motor.CrearPrefab("Icono" + NOMBRES_BLOQUES[i]);
 			NotificacionEnClick clic = icono.AddComponent<NotificacionEnClick>();
 			clic.notificacion = "Construccion.ClickEnItem";

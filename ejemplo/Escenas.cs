@@ -89,8 +89,10 @@ public static partial class Escenas
 
 	/// <summary>
 	/// Un bloque: Bloque, AlternarMaterial con materiales vacios y seis puntos de snap a una unidad del centro.
+	/// Un bloque colocado lleva su caja de colision dos niveles bajo la raiz, en la capa 10, donde la buscan
+	/// los constructores; una vista previa ninguna.
 	/// </summary>
-	static GameObject PrefabBloque(string nombre)
+	static GameObject PrefabBloque(string nombre, bool colocado)
 	{
 		GameObject bloque = Motor.CrearPrefab(nombre);
 		bloque.layer = 10;
@@ -108,7 +110,22 @@ public static partial class Escenas
 			puntos[i].localPosition = direcciones[i];
 		}
 		bloque.GetComponent<Bloque>().puntosDeSnap = puntos;
+		if (colocado) Caja(Objeto("Colision", Objeto("Modelo", bloque)), Vector3.zero, new Vector3(2, 2, 2), 10);
 		return bloque;
+	}
+
+	/// <summary>El suelo: una caja ancha y plana con la cara de arriba en y = 0, en la capa 8, dos niveles bajo su raiz.</summary>
+	static void Suelo()
+	{
+		Caja(Objeto("Suelo", Objeto("Terreno", Objeto("Escenario"))), new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200), 8);
+	}
+
+	static void Caja(GameObject go, Vector3 centro, Vector3 tamano, int capa)
+	{
+		go.layer = capa;
+		BoxCollider caja = go.AddComponent<BoxCollider>();
+		caja.center = centro;
+		caja.size = tamano;
 	}
 
 	static GameObject Jugador(Vector3 posicion)

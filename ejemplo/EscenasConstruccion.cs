@@ -3,13 +3,14 @@ using UnityEngine;
 /// <summary>Las escenas de los constructores de bloques en pantalla (IMGUI).</summary>
 public static partial class Escenas
 {
-	/// <summary>El jugador, la camara principal, los prefabs de bloque y de vista previa, y el objeto del constructor.</summary>
+	/// <summary>El jugador, el suelo, la camara principal, los prefabs de bloque y de vista previa, y el objeto del constructor.</summary>
 	static GameObject EscenaDeConstructor(out Transform jugador, out GameObject prefab, out GameObject seleccionado)
 	{
 		jugador = Jugador(Vector3.zero).transform;
+		Suelo();
 		Camara("Camara", new Vector3(0, 10, -10), new Vector3(45, 0, 0));
-		prefab = PrefabBloque("Bloque");
-		seleccionado = PrefabBloque("BloqueSeleccionado");
+		prefab = PrefabBloque("Bloque", true);
+		seleccionado = PrefabBloque("BloqueSeleccionado", false);
 		return Objeto("Construccion");
 	}
 
@@ -30,6 +31,7 @@ public static partial class Escenas
 		construccion.jugador = jugador;
 		construccion.bloques = new global::Construccion2.BloqueConstruccion[4];
 		for (int i = 0; i < 4; i++) construccion.bloques[i] = new global::Construccion2.BloqueConstruccion { prefab = prefab, prefabSeleccionado = seleccionado };
+		construccion.debugSphere = Objeto("EsferaDebug").transform;
 		construccion.gameObject.AddComponent<ConstruccionGUI2>();
 	}
 

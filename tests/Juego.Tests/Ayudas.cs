@@ -63,6 +63,13 @@ public abstract class PruebaDeEscena : PruebaDeJuego, IDisposable
 		Motor.Frame();
 	}
 
+	/// <summary>El comando de un clic en el punto de la pantalla donde la camara ve ese punto del mundo.</summary>
+	protected static string ClicEn(Camera camara, Vector3 punto)
+	{
+		Vector3 p = camara.WorldToScreenPoint(punto);
+		return string.Format(System.Globalization.CultureInfo.InvariantCulture, "clic {0} {1}", p.x, Screen.height - p.y);
+	}
+
 	/// <summary>Corre frames hasta que se cumpla la condicion o pase el limite de tiempo real.</summary>
 	protected void EsperarHasta(Func<bool> condicion, double segundos = 10)
 	{

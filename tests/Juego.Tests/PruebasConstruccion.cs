@@ -16,10 +16,14 @@ public class PruebasConstruccion : PruebaDeEscena
 		prueba.inventario[5] = 1;
 	}
 
+	/// <summary>Abre la escena y espera a que lleguen de la API los bloques ya construidos.</summary>
 	void AbrirEscena()
 	{
 		Escena("EscenarioJugadorConstruir");
 		construccion = UnityEngine.Object.FindObjectsOfType<Construccion4>().Single();
+		Oyente cargados = new GameObject("Oyente").AddComponent<Oyente>();
+		NotificationCentre.AgregarObservador(cargados, "Construccion.UltimoBloqueRecuperadoEnPosicion");
+		EsperarHasta(() => cargados.recibidas.Count > 0);
 	}
 
 	void EntrarEnModoConstruir()
@@ -30,12 +34,14 @@ public class PruebasConstruccion : PruebaDeEscena
 
 	Bloque[] Colocados() { return UnityEngine.Object.FindObjectsOfType<Bloque>().Where(b => b.name == "Bloque(Clone)").ToArray(); }
 
+	string Conteo() { return Objeto("IconoBloque(Clone)").transform.FindChild("Conteo").GetComponent<UILabel>().text; }
+
 	[Fact]
 	public void ColocarGirarYEliminarBloquesGuardadosEnLaAPIYRecuperarlos()
 	{
 		AbrirEscena();
 		EntrarEnModoConstruir();
-		Assert.Equal("2", Objeto("IconoBloque(Clone)").transform.FindChild("Conteo").GetComponent<UILabel>().text);
+		Assert.Equal("2", Conteo());
 
 		Comandos("tocar IconoBloque(Clone)", "esperar 1.1", "clic 500 500", "esperar 0.1");
 		GameObject vista = Objeto("BloqueSeleccionado(Clone)");
@@ -48,30 +54,40 @@ public class PruebasConstruccion : PruebaDeEscena
 		Comandos("esperar 1.1", "clic 500 500", "tocar Aceptar");
 
 		EsperarHasta(() => Colocados().Length == 1 && Colocados()[0].idOnline > 0);
-		Bloque colocado = Colocados()[0];
-		Assert.Equal(colocado.idOnline, (int)prueba.bloques.Single()["id"]);
+		Bloque primero = Colocados()[0];
+		Assert.Equal(1f, primero.transform.position.y, 3);
+		Assert.Equal(primero.idOnline, (int)prueba.bloques.Single()["id"]);
 		Assert.Equal(90f, (float)prueba.bloques.Single()["rotacionY"], 1);
-		EsperarHasta(() => Objeto("IconoBloque(Clone)").transform.FindChild("Conteo").GetComponent<UILabel>().text == "1");
+		EsperarHasta(() => Conteo() == "1");
+
+		Camera camara = Objeto("CamaraConstruccion").GetComponent<Camera>();
+		Comandos("tocar IconoBloque(Clone)", "esperar 1.1", ClicEn(camara, primero.transform.position), "esperar 0.1", "tocar Aceptar");
+		EsperarHasta(() => prueba.bloques.Count == 2);
+		Vector3 segundo = Colocados().Single(b => b != primero).transform.position;
+		Assert.Equal(2f, Vector3.Distance(primero.transform.position, segundo), 3);
+		Assert.Equal(segundo, new Vector3((float)prueba.bloques[1]["posicionX"], (float)prueba.bloques[1]["posicionY"], (float)prueba.bloques[1]["posicionZ"]));
 
 		Motor.Reiniciar();
 		PlayerPrefs.SetString("Tutorial.EstadoActual", "FinTutorial");
 		AbrirEscena();
-		EsperarHasta(() => Colocados().Length == 1);
-		Assert.Equal(colocado.transform.position, Colocados()[0].transform.position);
-		Assert.Equal(colocado.idOnline, Colocados()[0].idOnline);
+		Bloque ultimo = Colocados().Single(b => b.transform.position == segundo);
+		Assert.Equal((int)prueba.bloques[1]["id"], ultimo.idOnline);
 		EntrarEnModoConstruir();
-		Transform camara = Objeto("CamaraConstruccion").transform;
+		camara = Objeto("CamaraConstruccion").GetComponent<Camera>();
 		Motor.Frame();
-		Assert.Equal(colocado.transform.position.x, camara.position.x, 3);
-		Assert.Equal(colocado.transform.position.z, camara.position.z, 3);
+		Vector3 centro = camara.WorldToScreenPoint(new Vector3(segundo.x, 0, segundo.z));
+		Assert.Equal(Screen.width / 2f, centro.x, 1);
+		Assert.Equal(Screen.height / 2f, centro.y, 1);
 		Comandos("tocar GirarCamaraDerecha");
-		Assert.InRange(camara.rotation.eulerAngles.y, 89f, 91f);
+		Assert.InRange(camara.transform.rotation.eulerAngles.y, 89f, 91f);
 
-		construccion.SeleccionarBloqueConGameObject(Colocados()[0].gameObject);
-		Motor.Frame();
+		Comandos("esperar 1.1", ClicEn(camara, segundo));
+		Assert.True(ultimo == null);
+		Assert.NotNull(Objeto("BloqueSeleccionado(Clone)"));
 		Comandos("tocar Eliminar");
-		EsperarHasta(() => prueba.bloques.Count == 0);
-		Assert.Equal(2, prueba.inventario[1]);
+		EsperarHasta(() => prueba.bloques.Count == 1);
+		Assert.Equal(primero.idOnline, (int)prueba.bloques.Single()["id"]);
+		Assert.Equal(1, prueba.inventario[1]);
 
 		Comandos("tocar Volver");
 		Assert.NotNull(Objeto("Jugador"));
