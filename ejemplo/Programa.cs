@@ -16,6 +16,8 @@ public static class Programa
 		Escenas.Variante = args.Length > 1 ? args[1] : string.Empty;
 		Reproductor reproductor = new Reproductor(Console.Out);
 		Motor.CargarEscena(args.Length > 0 ? args[0] : "Inicio");
+		// Como en el motor, la escena no recibe entrada antes de su primer frame (Awake, OnEnable y Start).
+		Motor.Frame();
 
 		BlockingCollection<string> comandos = new BlockingCollection<string>();
 		Thread lector = new Thread(() =>
