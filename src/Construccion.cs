@@ -52,6 +52,8 @@ public class Construccion : MonoBehaviour {
 		offsetBloqueActual = jugador.position + (jugador.rotation * new Vector3(0,0,+3));
 		if(cg.ObjetoSeleccionado>0)
 		{
+			if(bloqueActual)
+				Destroy(bloqueActual);
 			// Selection numbers are 1-based; index 0 in bloques is type 1.
 			bloqueActual = (GameObject)Instantiate(
 						bloques[cg.ObjetoSeleccionado-1].prefabSeleccionado,

@@ -86,6 +86,8 @@ public class Construccion2 : MonoBehaviour {
 		offsetBloqueActual = jugador.position + (jugador.rotation * new Vector3(0,0,+3));
 		if(cg.ObjetoSeleccionado>0)
 		{
+			if(bloqueActual)
+				Destroy(bloqueActual);
 			bloqueActual = (GameObject)Instantiate(
 						bloques[cg.ObjetoSeleccionado-1].prefabSeleccionado,
 						Vector3.zero,
@@ -188,6 +190,9 @@ public class Construccion2 : MonoBehaviour {
 	/// </summary>
 	private void MoverBloque(EvaluarDesplazamiento<Vector3> evaluadorDesplazamiento)
 	{
+		// Before the first block is placed there is no current snap to move from.
+		if(snapActual == null)
+			return;
 		ts = GameObject.FindGameObjectsWithTag("PuntoSnap");
 		// Sorting by distance from the current snap makes the first accepted point the closest
 		// step in that direction.
@@ -294,8 +299,10 @@ public class Construccion2 : MonoBehaviour {
         if (Physics.Raycast (ray, out hit, 1000, mascaraColision))
         {
 			debugSphere.position = hit.point;
-			// Assumes the hit collider sits two levels below the block object; a shallower
-			// hierarchy gives a null parent.
+			// Only a collider two levels below the block object can belong to a block; a
+			// shallower hierarchy, such as a ground collider, has no block to snap to.
+			if(hit.collider.transform.parent == null || hit.collider.transform.parent.parent == null)
+				return;
 			Transform tramo = hit.collider.transform.parent.parent;
 			Debug.Log(tramo.name);
 			Bloque b = (tramo).gameObject.GetComponent<Bloque>();

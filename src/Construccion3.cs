@@ -52,6 +52,7 @@ public class Construccion3 : MonoBehaviour
 		offsetBloqueActual=jugador.position+ jugador.rotation*new Vector3(0,0,3);
 		if (cg.ObjetoSeleccionado>0)
 		{
+			if (bloqueActual) Destroy(bloqueActual);
 			// ObjetoSeleccionado counts from 1, and 0 means no selection, so the array index is
 			// one less.
 			bloqueActual=(GameObject)Instantiate(bloques[cg.ObjetoSeleccionado-1].prefabSeleccionado,Vector3.zero,Quaternion.identity);
@@ -147,6 +148,8 @@ public class Construccion3 : MonoBehaviour
 	{
 		// Every object tagged PuntoSnap is expected to have a parent holding a Bloque component,
 		// which is read below.
+		// Before the first block is placed there is no current snap to move from.
+		if (snapActual==null) return;
 		ts = GameObject.FindGameObjectsWithTag("PuntoSnap");
 		// Sorting by distance to snapActual makes the loop below pick the nearest free point that
 		// passes the direction test.
@@ -248,15 +251,16 @@ public class Construccion3 : MonoBehaviour
 		Ray ray =Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit[] hits;
 		hits=Physics.RaycastAll(ray,1000,mascaraColision);
+		enSnap = false;
 
 		foreach(RaycastHit impacto in hits)
 		{	
-			// enSnap is reset for each hit, so only a hit on a block other than the preview leaves
-			// it true.
+			// enSnap is reset before the loop and for each hit, so only a hit on a block other
+			// than the preview leaves it true.
 			enSnap = false;
 			// The collider is taken to sit two levels below the block's root, which is where the
-			// Bloque component is looked up.
-			Transform objHit = impacto.collider.transform.parent.parent;
+			// Bloque component is looked up; a shallower collider, such as the ground, gives null.
+			Transform objHit = impacto.collider.transform.parent != null ? impacto.collider.transform.parent.parent : null;
 			if(objHit!=null && bloqueActual!=null && objHit != bloqueActual.transform)
 			{
 				PosicionSnapActual=impacto.point;

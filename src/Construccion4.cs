@@ -103,6 +103,10 @@ public class Construccion4 : MonoBehaviour, INotificable
     // Update is called once per frame
     void Update()
     {
+        // The pointer is read here, once per frame: mouse button events only hold for the frame
+        // they happen in, and FixedUpdate may run zero or several times in a frame.
+        ActualizarPuntero();
+
         if (bloqueActual != null)
         {
 
@@ -234,6 +238,10 @@ public class Construccion4 : MonoBehaviour, INotificable
                 return;
             }
 
+            if (bloqueActual)
+            {
+                Destroy(bloqueActual);
+            }
             bloqueActual = (GameObject)Instantiate(bloqueConstruccion.prefabSeleccionado, Vector3.zero, Quaternion.identity);
             bloqueActual.layer = 0;
             EstadoActual = EstadosConstruccion.kPosicionar;
@@ -685,7 +693,7 @@ public class Construccion4 : MonoBehaviour, INotificable
 
 	#endregion
 
-	void FixedUpdate()
+	void ActualizarPuntero()
 	{
 		float distMov = 0f;
 
@@ -708,11 +716,12 @@ public class Construccion4 : MonoBehaviour, INotificable
 		Ray ray = camaraReferencia.ScreenPointToRay(Input.mousePosition);
        
         RaycastHit[] rchits = Physics.RaycastAll(ray, 1000, mascaraColision);
+        enSnap = false;
 
         foreach (RaycastHit rchit in rchits)
         {
-            // enSnap is reset for every hit, so after the loop it only holds true when the break
-            // below was reached on a hit belonging to another block.
+            // enSnap is reset before the loop and for every hit, so after the loop it only holds
+            // true when the break below was reached on a hit belonging to another block.
             enSnap = false;
 
             // Only colliders two levels below a block root are considered, because the block is

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using SimpleJSON;
+using System.Globalization;
 
 /// <summary>
 /// Static factory for backend calls. Every request is one JSON object holding "action", a "payload"
@@ -396,14 +397,14 @@ public class FabricaDePeticionesMMO
 		
 		mJsonPayload["indiceUnity"]=string.Empty+indice;
 		mJsonPayload["itemtienda"]=string.Empty+idBloque;
-		// Floats are converted with the current culture, so a locale with decimal commas sends
-		// "1,5" instead of "1.5".
-		mJsonPayload["posicionX"]=string.Empty+posicionX;
-		mJsonPayload["posicionY"]=string.Empty+posicionY;
-		mJsonPayload["posicionZ"]=string.Empty+posicionZ;
-		mJsonPayload["rotacionX"]=string.Empty+rotacionX;
-		mJsonPayload["rotacionY"]=string.Empty+rotacionY;
-		mJsonPayload["rotacionZ"]=string.Empty+rotacionZ;
+		// Floats are converted with the invariant culture, so a locale with decimal commas still
+		// sends "1.5" and not "1,5".
+		mJsonPayload["posicionX"]=posicionX.ToString(CultureInfo.InvariantCulture);
+		mJsonPayload["posicionY"]=posicionY.ToString(CultureInfo.InvariantCulture);
+		mJsonPayload["posicionZ"]=posicionZ.ToString(CultureInfo.InvariantCulture);
+		mJsonPayload["rotacionX"]=rotacionX.ToString(CultureInfo.InvariantCulture);
+		mJsonPayload["rotacionY"]=rotacionY.ToString(CultureInfo.InvariantCulture);
+		mJsonPayload["rotacionZ"]=rotacionZ.ToString(CultureInfo.InvariantCulture);
 		mJsonPayload["material"]=string.Empty+material;
 		// Only a positive idOnline adds "id". Zero or a negative value sends no id, marking the
 		// block as new.

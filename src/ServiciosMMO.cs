@@ -270,6 +270,7 @@ public class ServiciosMMO : APIBase
                 {
                     case -1:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
+                        if (nodo != null)
                             Debug.Log("Bloque eliminado " + nodo.ToString());
 
 

@@ -39,11 +39,13 @@ public class PruebasConstruccion : PruebaDeEscena
 	[Fact]
 	public void ColocarGirarYEliminarBloquesGuardadosEnLaAPIYRecuperarlos()
 	{
+		prueba.inventario[2] = 1;
 		AbrirEscena();
 		EntrarEnModoConstruir();
 		Assert.Equal("2", Conteo());
 
-		Comandos("tocar IconoBloque(Clone)", "esperar 1.1", "clic 500 500", "esperar 0.1");
+		Comandos("tocar IconoCasa(Clone)", "tocar IconoBloque(Clone)", "esperar 1.1", "clic 500 500", "esperar 0.1");
+		Assert.Null(Objeto("CasaSeleccionado(Clone)"));
 		GameObject vista = Objeto("BloqueSeleccionado(Clone)");
 		Assert.Equal(Construccion4.EstadosConstruccion.kSubmenu, construccion.EstadoActual);
 		Assert.NotNull(Objeto("InterfazConstruccion"));

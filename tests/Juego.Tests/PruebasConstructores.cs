@@ -8,9 +8,11 @@ public class PruebasConstructores : PruebaDeEscena
 	public void ConstruccionLibreMueveGiraYColocaElBloque()
 	{
 		Escena("Construccion");
+		Pulsar("2");
 		Pulsar("1");
 		GameObject vista = Objeto("BloqueSeleccionado(Clone)");
 		Assert.NotNull(vista);
+		Assert.Single(Object.FindObjectsOfType<Bloque>());
 
 		Pulsar("Adelante");
 		Pulsar("Derecha", 1);
@@ -77,5 +79,22 @@ public class PruebasConstructores : PruebaDeEscena
 		Assert.Equal(2, bloques.Length);
 		Assert.Equal(2f, Vector3.Distance(bloques[0].transform.position, bloques[1].transform.position), 3);
 		Assert.Null(Objeto("BloqueSeleccionado(Clone)"));
+	}
+
+	[Fact]
+	public void LosConstructoresConSnapNoFallanSobreUnSueloSinBloque()
+	{
+		foreach (string escena in new[] { "Construccion2", "Construccion3" })
+		{
+			System.Collections.Generic.List<string> registro = new System.Collections.Generic.List<string>();
+			Debug.Salida = registro.Add;
+			Escena(escena);
+			GameObject loma = new GameObject("Loma");
+			loma.layer = 8;
+			loma.transform.position = new Vector3(0, 0.5f, 2);
+			loma.AddComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+			Comandos(ClicEn(Camera.main, loma.transform.position), "esperar 0.1");
+			Assert.DoesNotContain(registro, l => l.StartsWith("Error"));
+		}
 	}
 }

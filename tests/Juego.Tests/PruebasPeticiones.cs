@@ -11,8 +11,14 @@ public class PruebasPeticiones : PruebaDeJuego
 		PlayerPrefs.SetString("API.tokenUsuario", "tk-usuario");
 		PlayerPrefs.SetString("API.tokenCliente", "tk-cliente");
 
-		PeticionMMO bloque = FabricaDePeticionesMMO.ConstruirPeticionDePosicionamientoDeBloque("http://x/", 0, 3, 2, 1.5f, 0f, -2f, 0f, 90f, 0f, 1);
+		System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("es-ES");
+		PeticionMMO bloque;
+		try { bloque = FabricaDePeticionesMMO.ConstruirPeticionDePosicionamientoDeBloque("http://x/", 0, 3, 2, 1.5f, 0f, -2f, 0f, 90.5f, 0f, 1); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = cultura; }
 		JSONNode datos = JSON.Parse(bloque.DatosAsString);
+		Assert.Equal("1.5", datos["payload"]["posicionX"].Value);
+		Assert.Equal("90.5", datos["payload"]["rotacionY"].Value);
 		Assert.Equal("poner_bloque", datos["action"].Value);
 		Assert.Equal("tk-usuario", datos["at"].Value);
 		Assert.Equal("3", datos["payload"]["itemtienda"].Value);
