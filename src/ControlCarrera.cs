@@ -20,7 +20,6 @@ public class ControlCarrera : MonoBehaviour {
 	private string nombreJugador;
 	public int numeroDeVueltas = 5;
 	private bool enResumen;
-	private bool wrongPath = false;
 
 
 
@@ -58,9 +57,9 @@ public class ControlCarrera : MonoBehaviour {
 		DatosCarrera datos = null;
 
 		Debug.Log("Jugador " + jugador.name + " completa vuelta");
-		// A lap only counts while the last checkpoint was taken in order; the wrongPath flag is
-		// shared by all racers.
-		if((datos = BuscarDatosCarreraJugador(jugador.name)) != null && !wrongPath) {
+		// A lap only counts while the racer's last checkpoint was taken in order; each racer has
+		// its own wrongPath flag.
+		if((datos = BuscarDatosCarreraJugador(jugador.name)) != null && !datos.wrongPath) {
 			datos.vuelta++;
 			Debug.Log("Jugador " + jugador.name + " completa vuelta" + datos.vuelta);
 			if (nombreJugador == jugador.name) {
@@ -71,7 +70,7 @@ public class ControlCarrera : MonoBehaviour {
 					TerminaCarrera();
 				}
 			}
-		} else {
+		} else if (datos == null) {
 			// A racer seen here for the first time starts tracking at checkpoint 0; the modulo
 			// throws if no checkpoint is registered.
 			estadoCarrera.Add(new DatosCarrera(jugador, 0, this.DistanciaEntreJugadorYCheckpoint(jugador.name, (0 % checkpoints.Count)), 0));
@@ -161,9 +160,9 @@ public class ControlCarrera : MonoBehaviour {
 			if (checkpoint == datos.siguienteCheckpointEsperado) {
 				datos.puntajeCheckcount++;
 				datos.tiempoUltimpoCheckpoint = Time.time;
-				wrongPath = false;
+				datos.wrongPath = false;
 			} else {
-				wrongPath = true;
+				datos.wrongPath = true;
 				Debug.Log("camino invalido");
 			}
 			datos.checkpoint = checkpoint;
@@ -214,6 +213,7 @@ public class ControlCarrera : MonoBehaviour {
 		public int vuelta;
 		public int puntajeCheckcount;
 		public float tiempoUltimpoCheckpoint;
+		public bool wrongPath = false;
 
 		public DatosCarrera(Transform jugador, int checkpoint, float distanciaASiguiente, int vuelta) {
 			this.jugador = jugador;

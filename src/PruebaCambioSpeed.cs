@@ -16,6 +16,8 @@ public class PruebaCambioSpeed : MonoBehaviour, INotificable {
 		anim = GetComponent<Animator>();
 		anim.speed = 0;
 		NotificationCentre.AgregarObservador(this, "Race.Go");
+		NotificationCentre.AgregarObservador(this, "General.JuegoPausado");
+		NotificationCentre.AgregarObservador(this, "General.JuegoDespausado");
 	}
 
 	public void EstablecerVelocidadNPC() {
@@ -39,11 +41,15 @@ public class PruebaCambioSpeed : MonoBehaviour, INotificable {
 
 	/// <summary>
 	/// Each pickup starts its own timer, so an earlier timer can restore base speed before a later
-	/// effect's five seconds end.
+	/// effect's five seconds end. A timer that ends while paused leaves base speed for the resume.
 	/// </summary>
 	IEnumerator EndSpeedEffects() {
 		yield return new WaitForSeconds(5);
-		anim.speed = velocidadOriginal;
+		if (anim.speed == 0) {
+			velocidadPausa = velocidadOriginal;
+		} else {
+			anim.speed = velocidadOriginal;
+		}
 	}
 
 	#endregion

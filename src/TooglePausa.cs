@@ -43,8 +43,8 @@ public class TooglePausa : MonoBehaviour {
 	/// </summary>
 	public void DetenerOponentes(bool detener) {
 		foreach(PausaOponentes oponente in oponentes) {
-			// An opponent already at 0 (for example, before "Race.Go") keeps its old
-			// velocidadPrevia.
+			// An opponent already at 0 (for example, before "Race.Go") saves 0 as its
+			// velocidadPrevia, so the resume leaves it stopped.
 			if (Mathf.Abs(oponente.animador.speed) > 0) {
 				if (detener) {
 					oponente.velocidadPrevia = oponente.animador.speed;
@@ -53,6 +53,8 @@ public class TooglePausa : MonoBehaviour {
 			} else {
 				if (!detener) {
 					oponente.animador.speed = oponente.velocidadPrevia;
+				} else {
+					oponente.velocidadPrevia = 0;
 				}
 			}
 		}

@@ -19,13 +19,13 @@ public class PruebasCarrera : PruebaDeEscena
 	float Velocidad(string npc) { return Objeto(npc).GetComponent<Animator>().speed; }
 	string Texto(string nombre) { return Objeto(nombre).GetComponent<UILabel>().text; }
 
-	void EsperarSalida()
+	void EsperarSalida(params string[] comandos)
 	{
 		Oyente salida = new GameObject("Salida").AddComponent<Oyente>();
 		NotificationCentre.AgregarObservador(salida, "Race.Go");
 		Assert.Equal(0f, Velocidad("NPC1"));
 		EsperarHasta(() => salida.recibidas.Count > 0);
-		Comandos("entrar Salida jugador", "entrar Salida NPC1");
+		Comandos(comandos.Length > 0 ? comandos : new[] { "entrar Salida jugador", "entrar Salida NPC1" });
 	}
 
 	[Fact]
@@ -64,6 +64,17 @@ public class PruebasCarrera : PruebaDeEscena
 	}
 
 	[Fact]
+	public void ElCaminoFueraDeOrdenEsDeCadaCorredorYNoLoRepiteEnLasPosiciones()
+	{
+		Objeto("ControlCarrera").GetComponent<ControlCarrera>().numeroDeVueltas = 1;
+		EsperarSalida("entrar Salida NPC1", "entrar CP0 NPC1", "entrar Salida jugador", "esperar 1.1");
+		Assert.Equal("2", Texto("Posicion"));
+
+		Comandos("entrar CP1 jugador", "entrar CP2 jugador", "entrar CP2 NPC1", "entrar Salida jugador");
+		Assert.NotNull(Objeto("Resumen"));
+	}
+
+	[Fact]
 	public void LaPosicionVaPorCheckpointsYLuegoPorQuienLlegoPrimero()
 	{
 		EsperarSalida();
@@ -93,5 +104,10 @@ public class PruebasCarrera : PruebaDeEscena
 		Assert.Equal(velocidad, Velocidad("NPC1"));
 		Comandos("entrar Freno NPC1");
 		Assert.Equal(velocidad * 0.7f, Velocidad("NPC1"), 4);
+
+		Comandos("tocar BotonPausa", "esperar 5.1");
+		Assert.Equal(0f, Velocidad("NPC1"));
+		Comandos("tocar BotonReanudar");
+		Assert.Equal(velocidad, Velocidad("NPC1"));
 	}
 }
