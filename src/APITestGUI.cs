@@ -41,7 +41,7 @@ public class APITestGUI : MonoBehaviour {
 		
 		buttonPosition=2;
 		if(GUI.Button(new Rect(20,(buttonPosition*buttonStackOffset)+30,160,30),"Obtener items de tienda")){			
-			servicioApi.ObtenerItemsDeAvatar();			
+			servicioApi.ObtenerItemsDeTienda();			
 		}
 		
 		

@@ -55,9 +55,8 @@ public class AccionesTutorial : MonoBehaviour, INotificable {
 				}
 				
 				//de paso,desactivamos todos los que esten en este estado
-				if(mapaAccion.objetosDesactivados != null){
-					// objetosDesactivados is switched off for every entry, whatever the current
-					// state, and this can undo activations made earlier in the loop.
+				if(mapaAccion.objetosDesactivados != null && mapaAccion.estado == estado){
+					// objetosDesactivados is switched off only for the entry of the current state.
 					foreach(GameObject goDesactivar in mapaAccion.objetosDesactivados){
 						goDesactivar.SetActive(false);
 					}

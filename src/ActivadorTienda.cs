@@ -19,6 +19,7 @@ public class ActivadorTienda : MonoBehaviour, INotificable
 		NotificationCentre.AgregarObservador(this, "Tienda.ActivarTienda");
 		NotificationCentre.AgregarObservador(this, "Tutorial.DesactivarTienda");
 		NotificationCentre.AgregarObservador(this, "Tienda.DesactivarTienda");
+		NotificationCentre.AgregarObservador(this, "Tutorial.ActivarTiendaMostrarDraguiMonedas");
 	}
 	
 	// Update is called once per frame
@@ -115,6 +116,7 @@ public class ActivadorTienda : MonoBehaviour, INotificable
 				ActivarTiendaDraguimonedas();
 				break;
 			case "Tienda.DesactivarTienda":
+			case "Tutorial.DesactivarTienda":
 				DesactivarTienda();
 				break;
 		}

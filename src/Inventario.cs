@@ -102,8 +102,8 @@ public class Inventario : MonoBehaviour, INotificable {
 			foreach(JSONNode item in itmJug.Childs)
 			{	ItemJugador itJug = new ItemJugador();
 				itJug.id = item["itemtienda"].AsInt;
-				itJug.nombre = item["registroItemtienda"][0]["nombre"].ToString();
-				itJug.descripcion = item["registroItemtienda"][0]["descripcion"].ToString();
+				itJug.nombre = item["registroItemtienda"][0]["nombre"].Value;
+				itJug.descripcion = item["registroItemtienda"][0]["descripcion"].Value;
 				itJug.cantidad = item["cantidad"].AsInt;
 				
 				if(itJug!=null)

@@ -221,7 +221,10 @@ public class ServiciosTienda : MonoBehaviour, INotificable{
 					//si no esta equipado procedemos a compralo
 					Tienda.ItemTienda infoItemComprado = ObtenerInfoItem(id);
 					Debug.Log("comprando item "+infoItemComprado);
-					ComprarItem(ref infoItemComprado);
+					// An item not in the loaded list (the shop items not yet retrieved) is not bought.
+					if(infoItemComprado != null){
+						ComprarItem(ref infoItemComprado);
+					}
 				}
 				
 				

@@ -23,7 +23,7 @@ public class PruebasAPI : PruebaDeAPI
 
 		Pulsar("Obtener items de tienda");
 		EsperarHasta(() => Etiqueta().Contains("Avatar.Cuerpo"));
-		Assert.DoesNotContain("\"Bloque\"", Etiqueta());
+		Assert.Contains("\"Bloque\"", Etiqueta());
 	}
 
 	[Fact]

@@ -45,6 +45,24 @@ public class PruebasReglas : PruebaDeJuego
 	}
 
 	[Fact]
+	public void CadaEstadoDelTutorialApagaSoloSusPropiosObjetos()
+	{
+		GameObject panel = new GameObject("Panel");
+		AccionesTutorial acciones = new GameObject("Acciones").AddComponent<AccionesTutorial>();
+		acciones.objetosActivados = new[]
+		{
+			new AccionesTutorial.MapAccionesTutorial { estado = "Slide1", objetos = new[] { panel }, objetosDesactivados = new GameObject[0] },
+			new AccionesTutorial.MapAccionesTutorial { estado = "Slide2", objetos = new GameObject[0], objetosDesactivados = new[] { panel } }
+		};
+		Motor.Frame();
+
+		NotificationCentre.LanzarNotificacion(acciones, "Tutorial.EstadoActual", new System.Collections.Hashtable { { "estado", "Slide1" } });
+		Assert.True(panel.activeSelf);
+		NotificationCentre.LanzarNotificacion(acciones, "Tutorial.EstadoActual", new System.Collections.Hashtable { { "estado", "Slide2" } });
+		Assert.False(panel.activeSelf);
+	}
+
+	[Fact]
 	public void ElEditorTraduceLosIdsDeLaTiendaALasPartesDelAvatar()
 	{
 		EditorAvatar editor = new GameObject("Editor").AddComponent<EditorAvatar>();

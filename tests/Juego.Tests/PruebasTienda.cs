@@ -25,7 +25,13 @@ public class PruebasTienda : PruebaDeEscena
 	[Fact]
 	public void ElEditorCompraPonePartesGuardaElAvatarYQuitaAccesorios()
 	{
+		System.Collections.Generic.List<string> registro = new System.Collections.Generic.List<string>();
+		Debug.Salida = registro.Add;
 		AbrirEditor();
+		Comandos("tocar Item26", "esperar 0.5");
+		Assert.DoesNotContain(registro, l => l.StartsWith("Error"));
+		Assert.Equal(2000, prueba.draguiMonedas);
+
 		Comandos("tocar RecuperarItems");
 		EsperarHasta(() => UnityEngine.Object.FindObjectsOfType<ServiciosTienda>().Single().items.Count == 11);
 
@@ -116,6 +122,13 @@ public class PruebasTienda : PruebaDeEscena
 		EsperarHasta(() => GUI.Controles.Any(c => c.texto == "Dragui Monedas 50"));
 		Assert.Equal(1, prueba.inventario[2]);
 		Assert.False(Boton("Bloque").habilitado);
+
+		Tienda tienda = Objeto("Tienda").GetComponent<Tienda>();
+		NotificationCentre.LanzarNotificacion(tienda, "Tutorial.DesactivarTienda");
+		Assert.False(tienda.enabled);
+		NotificationCentre.LanzarNotificacion(tienda, "Tutorial.ActivarTiendaMostrarDraguiMonedas");
+		Assert.True(tienda.enabled);
+		Assert.False(tienda.mostrarInventario);
 	}
 
 	[Fact]
@@ -125,12 +138,12 @@ public class PruebasTienda : PruebaDeEscena
 		prueba.inventario[3] = 2;
 		Escena("EscenarioJugadorConstruir");
 		Pulsar("Activar Inventario Construccion");
-		EsperarHasta(() => Boton("\"Bloque\"") != null);
-		Assert.True(Boton("\"Cohete\"").habilitado);
+		EsperarHasta(() => Boton("Bloque") != null);
+		Assert.True(Boton("Cohete").habilitado);
 
-		Pulsar("\"Bloque\"");
-		EsperarHasta(() => !Boton("\"Bloque\"").habilitado);
+		Pulsar("Bloque");
+		EsperarHasta(() => !Boton("Bloque").habilitado);
 		Assert.Equal(0, prueba.inventario[1]);
-		Assert.True(Boton("\"Cohete\"").habilitado);
+		Assert.True(Boton("Cohete").habilitado);
 	}
 }
