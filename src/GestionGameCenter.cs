@@ -13,10 +13,15 @@ public class GestionGameCenter : MonoBehaviour {
 	/// </summary>
 	public void IniciarSesionGameCenter()
 	{
-		// An already authenticated local user triggers no second sign-in request.
+		// An already authenticated local user triggers no second sign-in request; the login goes
+		// on with it.
 		if (!UsuarioAutenticado)
 		{
 			Social.localUser.Authenticate (ProcesarAutenticacion); 
+		}
+		else
+		{
+			ProcesarAutenticacion(true);
 		}
 	}
 

@@ -30,6 +30,8 @@ public class GestorMensajesChat : MonoBehaviour {
 		if((idChat>=0)&&(idChat<mensajes.Length)){
 			mensajes[idChat].SetActive(true);
 
+			// The timer of an earlier message must not hide this one.
+			StopAllCoroutines();
 			StartCoroutine(ApagarMensajes());
 		}
 	}

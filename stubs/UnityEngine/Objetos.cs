@@ -177,6 +177,8 @@ namespace UnityEngine
 			return c;
 		}
 
+		public void StopAllCoroutines() { corrutinas.Clear(); }
+
 		public void Invoke(string metodo, float tiempo)
 		{
 			invocaciones.Add(new Invocacion { metodo = metodo, momento = Time.time + tiempo, repetir = -1f });
