@@ -98,13 +98,13 @@ namespace ServidorAPI
 		static int Entero(JsonNode p, string clave)
 		{
 			double d;
-			return double.TryParse(Texto(p, clave).Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0;
+			return double.TryParse(Texto(p, clave), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0;
 		}
 
 		static float Real(JsonNode p, string clave)
 		{
 			float f;
-			return float.TryParse(Texto(p, clave).Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f;
+			return float.TryParse(Texto(p, clave), NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f;
 		}
 
 		JsonObject Item(int id)
