@@ -274,7 +274,7 @@ public class Construccion4 : MonoBehaviour, INotificable
     {
         MoverBloque((Vector3 v) =>
         {
-            return v.z < -0.1f;	
+            return v.z < -DISTANCIA_MINIMA_MOVIMIENTO;	
         });
     }
 
@@ -290,7 +290,7 @@ public class Construccion4 : MonoBehaviour, INotificable
     {
         MoverBloque((Vector3 v) =>
         {
-            return v.x < -0.1f;
+            return v.x < -DISTANCIA_MINIMA_MOVIMIENTO;
         });
     }
 
@@ -316,7 +316,7 @@ public class Construccion4 : MonoBehaviour, INotificable
         Debug.Log("Moviendo abajo");
         MoverBloque((Vector3 v) =>
         {
-            return v.y < -0.1f;
+            return v.y < -DISTANCIA_MINIMA_MOVIMIENTO;
         });
     }
 
