@@ -79,15 +79,14 @@ public class Bloque : MonoBehaviour
 
 	private void MoverTodosLosSnapsArribaDelSuelo(Vector3 alturaSuelo)
 	{
-		Transform[] array = puntosDeSnap;
-		foreach (Transform transform in array)
+		foreach (Transform puntoSnap in puntosDeSnap)
 		{
 			// Each lift moves all points, so later checks see the raised positions. Example:
 			// points at -0.5 and 0.2 with ground at 0 give one lift of 0.5.
-			float num = transform.position.y - alturaSuelo.y;
-			if (num < 0f)
+			float alturaSobreSuelo = puntoSnap.position.y - alturaSuelo.y;
+			if (alturaSobreSuelo < 0f)
 			{
-				base.transform.position += new Vector3(0f, 0f - num, 0f);
+				base.transform.position += new Vector3(0f, 0f - alturaSobreSuelo, 0f);
 			}
 		}
 	}
@@ -99,16 +98,15 @@ public class Bloque : MonoBehaviour
 	public Transform BuscarPuntoSnapMasCercanoA(Vector3 punto)
 	{
 		BuscarPuntosDeSnap();
-		float num = float.MaxValue;
+		float distanciaMinima = float.MaxValue;
 		Transform result = null;
-		Transform[] array = puntosDeSnap;
-		foreach (Transform transform in array)
+		foreach (Transform puntoSnap in puntosDeSnap)
 		{
-			float num2 = Vector3.Distance(punto, transform.position);
-			if (num2 < num)
+			float distancia = Vector3.Distance(punto, puntoSnap.position);
+			if (distancia < distanciaMinima)
 			{
-				num = num2;
-				result = transform;
+				distanciaMinima = distancia;
+				result = puntoSnap;
 			}
 		}
 		return result;
@@ -128,15 +126,13 @@ public class Bloque : MonoBehaviour
 		bloqueAdelante = b.bloqueAdelante;
 		bloqueAtras = b.bloqueAtras;
 		BuscarPuntosDeSnap();
-		Transform[] array = puntosDeSnap;
-		foreach (Transform transform in array)
+		foreach (Transform puntoSnap in puntosDeSnap)
 		{
-			Transform[] array2 = b.puntosDeSnap;
-			foreach (Transform transform2 in array2)
+			foreach (Transform puntoSnapDeB in b.puntosDeSnap)
 			{
-				if (Vector3.Distance(transform.position, transform2.position) < 0.01)
+				if (Vector3.Distance(puntoSnap.position, puntoSnapDeB.position) < 0.01)
 				{
-					transform.name = transform2.name;
+					puntoSnap.name = puntoSnapDeB.name;
 				}
 			}
 		}
@@ -148,56 +144,55 @@ public class Bloque : MonoBehaviour
 	/// </summary>
 	public Transform buscarPuntoSnapLibre()
 	{
-		Transform transform = null;
-		Transform[] array = puntosDeSnap;
-		foreach (Transform transform2 in array)
+		Transform puntoLibre = null;
+		foreach (Transform puntoSnap in puntosDeSnap)
 		{
-			if (transform != null)
+			if (puntoLibre != null)
 			{
 				break;
 			}
-			switch (transform2.name)
+			switch (puntoSnap.name)
 			{
 			case "snapUp":
 				if (bloqueArriba == null)
 				{
-					transform = transform2;
+					puntoLibre = puntoSnap;
 				}
 				break;
 			case "snapDown":
 				if (bloqueAbajo == null)
 				{
-					transform = transform2;
+					puntoLibre = puntoSnap;
 				}
 				break;
 			case "snapLeft":
 				if (bloqueIzquierda == null)
 				{
-					transform = transform2;
+					puntoLibre = puntoSnap;
 				}
 				break;
 			case "snapRight":
 				if (bloqueDerecha == null)
 				{
-					transform = transform2;
+					puntoLibre = puntoSnap;
 				}
 				break;
 			case "snapForward":
 				if (bloqueAdelante == null)
 				{
-					transform = transform2;
+					puntoLibre = puntoSnap;
 				}
 				break;
 			case "snapBackward":
 				if (bloqueAtras == null)
 				{
-					transform = transform2;
+					puntoLibre = puntoSnap;
 				}
 				break;
 			}
 		}
-		Debug.Log("Snap encontrado " + transform);
-		return transform;
+		Debug.Log("Snap encontrado " + puntoLibre);
+		return puntoLibre;
 	}
 
 	/// <summary>
@@ -237,31 +232,28 @@ public class Bloque : MonoBehaviour
 	public void PegarASnapPoint(Transform snapActual)
 	{
 		string snap = ObtenerSnapOpuesto(snapActual.name);
-		Transform transform = null;
-		Transform[] array = puntosDeSnap;
-		foreach (Transform transform2 in array)
+		Transform puntoOpuesto = null;
+		foreach (Transform puntoSnap in puntosDeSnap)
 		{
-			if (transform2.name.Equals(snap))
+			if (puntoSnap.name.Equals(snap))
 			{
 				Debug.Log("Asignando");
-				transform = transform2;
+				puntoOpuesto = puntoSnap;
 				break;
 			}
 		}
-		if (transform == null)
+		if (puntoOpuesto == null)
 		{
 			Debug.Log("t es null salir buscado " + snap);
 			return;
 		}
-		float num = Vector3.Distance(base.transform.position, transform.position);
-		float num2 = Vector3.Distance(transform.position, snapActual.position);
-		Vector3 vector = transform.position - base.transform.position;
-		base.transform.position = snapActual.position - vector;
-		// snapActual must be a direct child of a Bloque, or component is null and the next call
+		Vector3 desplazamientoPunto = puntoOpuesto.position - base.transform.position;
+		base.transform.position = snapActual.position - desplazamientoPunto;
+		// snapActual must be a direct child of a Bloque, or bloqueVecino is null and the next call
 		// throws.
-		Bloque component = snapActual.parent.gameObject.GetComponent<Bloque>();
-		EstablecerSnapOcupado(snap, component);
-		component.EstablecerSnapOcupado(snapActual.name, this);
+		Bloque bloqueVecino = snapActual.parent.gameObject.GetComponent<Bloque>();
+		EstablecerSnapOcupado(snap, bloqueVecino);
+		bloqueVecino.EstablecerSnapOcupado(snapActual.name, this);
 	}
 
 	/// <summary>
@@ -270,51 +262,51 @@ public class Bloque : MonoBehaviour
 	/// </summary>
 	public void LimpiarPosiciones()
 	{
-		if ((bool)bloqueArriba && (bool)bloqueArriba.bloqueAbajo)
+		if (bloqueArriba && bloqueArriba.bloqueAbajo)
 		{
 			bloqueArriba.bloqueAbajo = null;
 		}
-		if ((bool)bloqueArriba)
+		if (bloqueArriba)
 		{
 			bloqueArriba = null;
 		}
-		if ((bool)bloqueAbajo && (bool)bloqueAbajo.bloqueArriba)
+		if (bloqueAbajo && bloqueAbajo.bloqueArriba)
 		{
 			bloqueAbajo.bloqueArriba = null;
 		}
-		if ((bool)bloqueAbajo)
+		if (bloqueAbajo)
 		{
 			bloqueAbajo = null;
 		}
-		if ((bool)bloqueIzquierda && (bool)bloqueIzquierda.bloqueDerecha)
+		if (bloqueIzquierda && bloqueIzquierda.bloqueDerecha)
 		{
 			bloqueIzquierda.bloqueDerecha = null;
 		}
-		if ((bool)bloqueIzquierda)
+		if (bloqueIzquierda)
 		{
 			bloqueIzquierda = null;
 		}
-		if ((bool)bloqueDerecha && (bool)bloqueDerecha.bloqueIzquierda)
+		if (bloqueDerecha && bloqueDerecha.bloqueIzquierda)
 		{
 			bloqueDerecha.bloqueIzquierda = null;
 		}
-		if ((bool)bloqueDerecha)
+		if (bloqueDerecha)
 		{
 			bloqueDerecha = null;
 		}
-		if ((bool)bloqueAdelante && (bool)bloqueAdelante.bloqueAtras)
+		if (bloqueAdelante && bloqueAdelante.bloqueAtras)
 		{
 			bloqueAdelante.bloqueAtras = null;
 		}
-		if ((bool)bloqueAdelante)
+		if (bloqueAdelante)
 		{
 			bloqueAdelante = null;
 		}
-		if ((bool)bloqueAtras && (bool)bloqueAtras.bloqueAdelante)
+		if (bloqueAtras && bloqueAtras.bloqueAdelante)
 		{
 			bloqueAtras.bloqueAdelante = null;
 		}
-		if ((bool)bloqueAtras)
+		if (bloqueAtras)
 		{
 			bloqueAtras = null;
 		}
@@ -354,18 +346,18 @@ public class Bloque : MonoBehaviour
 	/// </summary>
 	public void AlinearSnapPoints()
 	{
-		Transform transform = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.forward * 2f);
-		transform.name = "snapForward";
-		transform = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.back * 2f);
-		transform.name = "snapBackward";
-		transform = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.left * 2f);
-		transform.name = "snapLeft";
-		transform = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.right * 2f);
-		transform.name = "snapRight";
-		transform = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.up * 2f);
-		transform.name = "snapUp";
-		transform = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.down * 2f);
-		transform.name = "snapDown";
+		Transform puntoSnap = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.forward * 2f);
+		puntoSnap.name = "snapForward";
+		puntoSnap = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.back * 2f);
+		puntoSnap.name = "snapBackward";
+		puntoSnap = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.left * 2f);
+		puntoSnap.name = "snapLeft";
+		puntoSnap = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.right * 2f);
+		puntoSnap.name = "snapRight";
+		puntoSnap = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.up * 2f);
+		puntoSnap.name = "snapUp";
+		puntoSnap = BuscarPuntoSnapMasCercanoA(base.transform.position + Vector3.down * 2f);
+		puntoSnap.name = "snapDown";
 	}
 
 	private void EstablecerSnapOcupado(string snap, Bloque objeto)

@@ -32,7 +32,7 @@ public class CamaraConstruccion : MonoBehaviour, INotificable
 
 	private bool centrado;
 
-	private PinchZoom pizo;
+	private PinchZoom pinchZoom;
 
 	private Vector3 dragOrigin;
 
@@ -59,10 +59,10 @@ public class CamaraConstruccion : MonoBehaviour, INotificable
 
 	private void Awake()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("pinchZoom");
-		if ((bool)gameObject)
+		GameObject objetoPinchZoom = GameObject.FindGameObjectWithTag("pinchZoom");
+		if (objetoPinchZoom)
 		{
-			pizo = gameObject.GetComponent<PinchZoom>();
+			pinchZoom = objetoPinchZoom.GetComponent<PinchZoom>();
 		}
 	}
 
@@ -104,10 +104,10 @@ public class CamaraConstruccion : MonoBehaviour, INotificable
 	/// </summary>
 	public void CentrarUltimoBloque()
 	{
-		float @float = PlayerPrefs.GetFloat("Construccion.UltimoBloque.PosicionX");
-		float float2 = PlayerPrefs.GetFloat("Construccion.UltimoBloque.PosicionY");
-		float float3 = PlayerPrefs.GetFloat("Construccion.UltimoBloque.PosicionZ");
-		posicionBloque = new Vector3(@float, float2, float3);
+		float posicionX = PlayerPrefs.GetFloat("Construccion.UltimoBloque.PosicionX");
+		float posicionY = PlayerPrefs.GetFloat("Construccion.UltimoBloque.PosicionY");
+		float posicionZ = PlayerPrefs.GetFloat("Construccion.UltimoBloque.PosicionZ");
+		posicionBloque = new Vector3(posicionX, posicionY, posicionZ);
 		hayBloque = PlayerPrefs.GetInt("Construccion.UltimoBloque.HayBloque");
 		centrado = false;
 	}
@@ -153,9 +153,9 @@ public class CamaraConstruccion : MonoBehaviour, INotificable
 			previousPinch = false;
 		}
 		CalculateDragMovement();
-		if ((bool)pizo)
+		if (pinchZoom)
 		{
-			movimientoTouch = new Vector3(movimientoTouch.x, pizo.deltaMagnitudeDiff * 1.3f, movimientoTouch.z);
+			movimientoTouch = new Vector3(movimientoTouch.x, pinchZoom.deltaMagnitudeDiff * 1.3f, movimientoTouch.z);
 		}
 		return movimientoTouch;
 	}
@@ -163,12 +163,12 @@ public class CamaraConstruccion : MonoBehaviour, INotificable
 	private Vector3 CalcularOffsetTipo2()
 	{
 		Vector3 vector = Input.mousePosition;
-		float num = vector.x / (float)Screen.width;
-		float num2 = vector.y / (float)Screen.height;
-		vector = new Vector3(num - 0.5f, 0f - Input.GetAxis("Mouse ScrollWheel"), num2 - 0.5f);
-		if ((bool)pizo)
+		float xEnPantalla = vector.x / Screen.width;
+		float yEnPantalla = vector.y / Screen.height;
+		vector = new Vector3(xEnPantalla - 0.5f, 0f - Input.GetAxis("Mouse ScrollWheel"), yEnPantalla - 0.5f);
+		if (pinchZoom)
 		{
-			vector = new Vector3(num - 0.5f, pizo.deltaMagnitudeDiff * 0.1f, num2 - 0.5f);
+			vector = new Vector3(xEnPantalla - 0.5f, pinchZoom.deltaMagnitudeDiff * 0.1f, yEnPantalla - 0.5f);
 		}
 		Vector3 result = Vector3.zero;
 		// Edge scrolling only when the pointer is more than half a unit from centre in the
@@ -187,11 +187,11 @@ public class CamaraConstruccion : MonoBehaviour, INotificable
 	private void Update()
 	{
 		// The camera stays still while an item is selected or a block is being positioned.
-		if ((bool)guiConstruccion && guiConstruccion.ObjetoSeleccionado > 0)
+		if (guiConstruccion && guiConstruccion.ObjetoSeleccionado > 0)
 		{
 			return;
 		}
-		if ((bool)construccion && construccion.estadoActual == Construccion4.EstadosConstruccion.kPosicionar)
+		if (construccion && construccion.estadoActual == Construccion4.EstadosConstruccion.kPosicionar)
 		{
 			return;
 		}

@@ -13,11 +13,11 @@ public class CargarBloquesConstruidos : MonoBehaviour, INotificable
 
 	private void EnEstado()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("comunicacion");
-		if ((bool)gameObject)
+		GameObject objComunicacion = GameObject.FindGameObjectWithTag("comunicacion");
+		if (objComunicacion)
 		{
-			ConectorAPI component = gameObject.GetComponent<ConectorAPI>();
-			component.ObtenerItemsDeTienda();
+			ConectorAPI conector = objComunicacion.GetComponent<ConectorAPI>();
+			conector.ObtenerItemsDeTienda();
 		}
 	}
 
@@ -26,10 +26,10 @@ public class CargarBloquesConstruidos : MonoBehaviour, INotificable
 	/// </summary>
 	public void RecibirNotificacion(Notification n)
 	{
-		Construccion4 component = gameObjectConstruccion.GetComponent<Construccion4>();
-		if ((bool)component)
+		Construccion4 construccion = gameObjectConstruccion.GetComponent<Construccion4>();
+		if (construccion)
 		{
-			component.CargarBloquesConstruidos();
+			construccion.CargarBloquesConstruidos();
 		}
 	}
 

@@ -30,10 +30,10 @@ public class CargarConfiguracionAvatar : MonoBehaviour
 	/// </summary>
 	public void EstablecerAvatar(int cuerpo)
 	{
-		int num = 0;
-		for (num = 0; num < avatares.Length; num++)
+		int i = 0;
+		for (i = 0; i < avatares.Length; i++)
 		{
-			avatares[num].SetActive(cuerpo - 1 == num);
+			avatares[i].SetActive(cuerpo - 1 == i);
 		}
 		SendMessage("SetAvatarAnimator", avatares[cuerpo - 1], SendMessageOptions.DontRequireReceiver);
 	}
