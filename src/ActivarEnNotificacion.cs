@@ -64,6 +64,6 @@ public class ActivarEnNotificacion : MonoBehaviour,  INotificable{
 	
 	public Component ObtenerComponente()
 	{
-		return (Component) this;
+		return this;
 	}
 }

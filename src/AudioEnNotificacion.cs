@@ -36,7 +36,7 @@ public class AudioEnNotificacion : MonoBehaviour,  INotificable {
 
 	public Component ObtenerComponente()
 	{
-		return (Component)this;
+		return this;
 	}
 
 	// Update is called once per frame
