@@ -82,8 +82,6 @@ public class AvatarServer_nuevoTerceraPersona : uLink.MonoBehaviour {
 	}
 	
 	void uLink_OnPlayerDisconnected(NetworkPlayer player) {
-		AvatarCreator_nuevoTerceraPersona avatarCreator = player.localData as AvatarCreator_nuevoTerceraPersona;
-		
 		Network.DestroyPlayerObjects(player);
 		Network.RemoveRPCs(player);
 	}

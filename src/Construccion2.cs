@@ -57,7 +57,6 @@ public class Construccion2 : MonoBehaviour {
 			if(numBloquesInstanciados==0)
 			{
 				Vector3 posFinal = offsetBloqueActual;
-				Quaternion rotFinal = rotacionBloque;
 				bloqueActual.transform.position = Vector3.Lerp (bloqueActual.transform.position, posFinal, Time.deltaTime*3);
 				Bloque b = bloqueActual.GetComponent<Bloque>();
 				b.PegarAlSuelo();

@@ -247,7 +247,6 @@ public class Construccion3 : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		RaycastHit hit=new RaycastHit();
 		Ray ray =Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit[] hits;
 		hits=Physics.RaycastAll(ray,1000,mascaraColision);

@@ -251,7 +251,7 @@ public class Construccion4 : MonoBehaviour, INotificable
 
             if (alternarMateriales != null)
             {
-                int p = alternarMateriales.SeleccionarMaterial();
+                alternarMateriales.SeleccionarMaterial();
             }
         }
 
@@ -708,10 +708,6 @@ public class Construccion4 : MonoBehaviour, INotificable
 			// without a release.
 			distMov = Mathf.Abs((Input.mousePosition - downPosition).magnitude);
 		}
-
-		RaycastHit hit;
-
-        hit = new RaycastHit();
 
 		Ray ray = camaraReferencia.ScreenPointToRay(Input.mousePosition);
        

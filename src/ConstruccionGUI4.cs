@@ -67,8 +67,6 @@ public class ConstruccionGUI4 : MonoBehaviour, INotificable {
 	}
 	
 	void OnGUI(){
-		int ANCHO_FILA = 60;
-		
 		// The submenu counts as active only while a block is selected and the builder is in the
 		// kSubmenu state.
 		if((construccion.bloqueActual != null) && (construccion.EstadoActual==Construccion4.EstadosConstruccion.kSubmenu)){

@@ -20,7 +20,6 @@ public class ControladorAnimacion : MonoBehaviour {
 	            prevPos = character.position;
  
 	            float fwdSpeed = Vector3.Dot(character.forward, deltaPos);
-	            float rightSpeed = Vector3.Dot(character.right, deltaPos);
  
 	        	animador.SetFloat("Avance", Mathf.Abs(fwdSpeed));
 	

@@ -88,7 +88,6 @@ public class Inventario : MonoBehaviour, INotificable {
 		System.Collections.Hashtable data = n.data;
 		if (n.name=="Jugador.ItemUsadoEnServidor") 
 		{
-			object objItem = data["itemjugador"];
 			// Using an item changes counts, so the whole list is fetched again.
 			ConsultarItemsInventario();
 		}

@@ -205,7 +205,6 @@ public class ServiciosTienda : MonoBehaviour, INotificable{
 				string idi = (string)datos["idItem"];
 				int id = System.Convert.ToInt32(idi);
 				
-				bool fueComprado = false;
 				EditorAvatar editorAvatar = ObtenerEditorAvatar();
 				Debug.Log("Editor Avatar"+(editorAvatar == null));
 				// Clicking an equipped accessory unequips it instead of buying it; a purchase is

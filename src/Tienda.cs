@@ -44,9 +44,7 @@ public class Tienda : MonoBehaviour, INotificable{
 			GUI.BeginGroup(new Rect(Screen.width * 0.6f,30,300,Screen.height));
 			GUI.Box(new Rect(0,0,300,430),"Tienda");
 			int row = 0;
-			int col ;
 			int dPop;
-			col = 0;
 			// Four buttons per row, 60 px apart. For example, item 5 lands at column 1, row 1,
 			// which is position (80,100).
 			for (int ii = 0; ii < items.Count; ii++) {
@@ -123,7 +121,6 @@ public class Tienda : MonoBehaviour, INotificable{
 		Hashtable data = n.data;
 		switch(n.name){
 		case "Tienda.ItemCompradoEnServidor":
-			object idi = data["itemtabla"];
 			NotificationCentre.LanzarNotificacion(this,"Tienda.ItemComprado");
 			ConsultarPerfil();
 			break;
