@@ -30,11 +30,11 @@ public class ServiciosMMO : APIBase
             {
                 //Descargado con exito
 
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 6);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgCredencialesClienteInvalidas);
 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         string tokenCliente = string.Empty;
                         if (nodo != null)
@@ -51,7 +51,7 @@ public class ServiciosMMO : APIBase
                         }
                         break;
 
-                    case 6:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgCredencialesClienteInvalidas:
                         Debug.Log("Credenciales de cliente invalidas");
                         break;
                 }
@@ -69,7 +69,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 7);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgCredencialesUsuarioInvalidas);
 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
@@ -77,7 +77,7 @@ public class ServiciosMMO : APIBase
 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         string tokenUsuario = string.Empty;
                         if (nodo != null)
@@ -94,13 +94,13 @@ public class ServiciosMMO : APIBase
                         }
                         break;
                         
-                case 7:
+                case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgCredencialesUsuarioInvalidas:
                         Debug.Log  ("Fallo autenticacion usuario por credenciales invalidas");
                         break;
                 
-                case 0:
-                case 1:
-                case 2:
+                case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteNoRecibido:
+                case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         Debug.Log  ("Fallo por token de cliente");
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
@@ -119,14 +119,14 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
                         {
@@ -141,13 +141,13 @@ public class ServiciosMMO : APIBase
                         }
                         break;
 
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -167,14 +167,14 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
                         {
@@ -190,13 +190,13 @@ public class ServiciosMMO : APIBase
                         }
                         break;
 
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -216,14 +216,14 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         Debug.Log("Obtenido bloque construido");
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
@@ -235,13 +235,13 @@ public class ServiciosMMO : APIBase
                         }
                         break;
                         
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -260,7 +260,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
@@ -268,7 +268,7 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
                             Debug.Log("Bloque eliminado " + nodo.ToString());
@@ -276,13 +276,13 @@ public class ServiciosMMO : APIBase
 
                         break;
                         
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -302,7 +302,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
@@ -310,19 +310,19 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         
                             Debug.Log("Fin de carrera registrado");
                         
                         break;
                         
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -340,7 +340,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
@@ -356,7 +356,7 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         
                             Debug.Log("Bloque posicionado");
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
@@ -369,13 +369,13 @@ public class ServiciosMMO : APIBase
                         }
                         break;
                         
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -394,14 +394,14 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args = new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
                         {
@@ -416,13 +416,13 @@ public class ServiciosMMO : APIBase
                         }
                         break;
                         
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -442,7 +442,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args = new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
@@ -452,7 +452,7 @@ public class ServiciosMMO : APIBase
                 switch (codigoRespuesta)
                 {
 
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
 
                         if (nodo != null)
@@ -493,7 +493,7 @@ public class ServiciosMMO : APIBase
             {
                 //Descargado con exito
 
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args = new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
@@ -508,7 +508,7 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
                         {
@@ -539,7 +539,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
 
 
                 Hashtable args= new Hashtable();
@@ -550,7 +550,7 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
                         {
@@ -590,7 +590,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Hashtable args= new Hashtable();
                 args.Add("nombreOperacion", nombreOperacion);
@@ -599,7 +599,7 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
 
                         if (nodo != null)
@@ -630,7 +630,7 @@ public class ServiciosMMO : APIBase
 		StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
 			               {
 			//Descargado con exito
-			int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+			int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
 			
 			Util.Mensaje("en respuesta " + codigoRespuesta);
 
@@ -651,7 +651,7 @@ public class ServiciosMMO : APIBase
 			
 			switch(codigoRespuesta)
 			{
-				case -1:
+				case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
 				SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
 
 
@@ -712,16 +712,16 @@ public class ServiciosMMO : APIBase
 				}
 				break;
 				
-				case 0:
-				case 1:
-				case 2:
+				case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteNoRecibido:
+				case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+				case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
 					Util.Mensaje("fallo token cliente");
 				
 				NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
 				break;
 				
-				case 9:
-				case 10:
+				case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+				case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
 					//Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
 					NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
 					break;
@@ -741,7 +741,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Debug.Log("en respuesta " + codigoRespuesta);
                 
@@ -750,7 +750,7 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         if (nodo != null)
                         {
@@ -770,16 +770,16 @@ public class ServiciosMMO : APIBase
                         }
                         break;
                         
-                    case 0:
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteNoRecibido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         Debug.Log("fallo token cliente");
                         
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
@@ -801,7 +801,7 @@ public class ServiciosMMO : APIBase
                        {
         
                                //Descargado con exito
-                               int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                               int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
         
                                string itemcompra = (string)parametros["itemtienda"];
 
@@ -812,7 +812,7 @@ public class ServiciosMMO : APIBase
         
                                switch (codigoRespuesta)
                                {
-                                   case -1:
+                                   case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                                        SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                                        if (nodo != null)
                                		   {
@@ -832,16 +832,16 @@ public class ServiciosMMO : APIBase
 			                            }
 			                            break;
 			                            
-			                        case 0:
-			                        case 1:
-			                        case 2:
+			                        case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteNoRecibido:
+			                        case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+			                        case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
 			                            Debug.Log("fallo token cliente");
 			                            
 			                            NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
 			                            break;
 			                        
-			                       case 9:
-			                       case 10:
+			                       case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+			                       case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
 			                           //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
 			                           NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
 			                           break;
@@ -860,7 +860,7 @@ public class ServiciosMMO : APIBase
         StartCoroutine(enviarRequest(peticionMMO, delegate(RespuestaMMO respuesta)
             {
                 //Descargado con exito
-                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", 12);
+                int codigoRespuesta = respuesta.ObtenerEntero("api_msg", (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgPrivilegiosInsuficientes);
                 
                 Debug.Log("en respuesta " + codigoRespuesta);
                 
@@ -869,21 +869,21 @@ public class ServiciosMMO : APIBase
                 
                 switch (codigoRespuesta)
                 {
-                    case -1:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTodoOk:
                         SimpleJSON.JSONNode nodo = respuesta.ObtenerNodo("payload", null);
                         
                         break;
                         
-                    case 0:
-                    case 1:
-                    case 2:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteNoRecibido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenClienteExpirado:
                         Debug.Log("fallo token cliente");
                         
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeClienteInvalidoOExpirado", args);
                         break;
                     
-                    case 9:
-                    case 10:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioInvalido:
+                    case (int)RespuestaMMO.CodigosDeRespuesta.kApiMsgTokenUsuarioExpirado:
                         //Lanzar notificacion de autenticacion fallida por token de Usuario invalido o expirado
                         NotificationCentre.LanzarNotificacion(this, "API.PeticionFallidaPorTokenDeUsuarioInvalidoOExpirado", args);
                         break;
